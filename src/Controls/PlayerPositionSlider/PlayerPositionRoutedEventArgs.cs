@@ -1,0 +1,18 @@
+using System.Windows;
+
+namespace MediaDownloader.Controls.PlayerPositionSlider
+{
+    /// <summary>
+    /// Carries the requested position, in the same units as Duration.
+    /// </summary>
+    public class PlayerPositionRoutedEventArgs: RoutedEventArgs
+    {
+        public double Position { get; }
+
+        public PlayerPositionRoutedEventArgs(RoutedEvent routedEventArgs, double position)
+            : base(routedEventArgs)
+        {
+            Position = position;
+        }
+    }
+}

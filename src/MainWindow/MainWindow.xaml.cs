@@ -1,19 +1,8 @@
 using System.Windows;
 using System.Windows.Controls;
 using Grace.DependencyInjection.Attributes;
-using GraceVeryWeak;
 using MahApps.Metro.Controls;
 using Mediadl;
-using Mediadl.Framework.Guards;
-using MediaDownloader.Code.Home;
-using MediaDownloader.Providers;
-using MediaDownloader.Settings;
-using MediaDownloader.Settings.Popup;
-using Mp3_youtube.Common;
-using Mp3_youtube.Framework;
-using Mp3_youtube.Navigation;
-using Mp3_youtube.Threading;
-using PropertyChanged;
 using MessageBox = System.Windows.MessageBox;
 
 namespace MediaDownloader.MainWindow

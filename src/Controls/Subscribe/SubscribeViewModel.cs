@@ -37,7 +37,7 @@ namespace MediaDownloader.Controls.Subscribe
     /// View model for the subscription screen: loads plan prices, works out savings against the
     /// monthly plan, runs the 15-minute monthly discount for the test group and drives checkout.
     /// </summary>
-    public class SubscribeViewModel : DravevoViewModel<SubscribeControl>
+    public class SubscribeViewModel : FlvtoViewModel<SubscribeControl>
     {
         /// <summary>
         /// Registry value that holds the discount start time, stored XOR-encoded as a sortable "s"

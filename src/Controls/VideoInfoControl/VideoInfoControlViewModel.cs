@@ -25,7 +25,7 @@ namespace MediaDownloader.Controls.VideoInfoControl
     /// View model of the embedded player panel. It starts hidden, plays or stops media on messenger
     /// requests, and hands playback to a full-screen window and takes it back.
     /// </summary>
-    public class VideoInfoControlViewModel : DravevoViewModel<VideoInfoControl>, IDisposable
+    public class VideoInfoControlViewModel : FlvtoViewModel<VideoInfoControl>, IDisposable
     {
         private readonly PlayerFullScreenControlViewModel.IFactory _playerFullScreenControlFactory;
         private readonly IDispatcherHelper _dispatcherHelper;

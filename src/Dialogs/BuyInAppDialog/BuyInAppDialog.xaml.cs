@@ -13,6 +13,7 @@ using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Mediadl.Apis;
+using Mediadl.Common;
 using Mediadl.Analytics.Providers;
 using System;
 using System.Threading;

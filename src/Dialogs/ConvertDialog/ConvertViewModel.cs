@@ -35,7 +35,7 @@ namespace MediaDownloader.Dialogs.ConvertDialog
     /// View model for the convert dialog; it owns the node tree built from the given URLs and turns
     /// the checked tracks into media source info once the user confirms.
     /// </summary>
-    public class ConvertViewModel : DravevoViewModel<ConvertDialog>
+    public class ConvertViewModel : FlvtoViewModel<ConvertDialog>
     {
         private ObservableCollection<Node> _nodeCollection = new ObservableCollection<Node>();
         private readonly ExecutionTracker _executionTracker;

@@ -16,13 +16,6 @@ using Mediadl.MediaSources.YouTube.Models;
 
 namespace MediaDownloader.Dialogs.ConvertDialog
 {
-    public interface INodeFiller
-    {
-        Task FillNodeCollectionAsync(ObservableCollection<Node> nodeCollection, string url, CancellationToken cancellationToken = default);
-
-        Task FillNodeCollectionAsync(ObservableCollection<Node> nodeCollection, IReadOnlyCollection<string> urls, CancellationToken cancellationToken = default);
-    }
-
     public class NodeFiller : INodeFiller
     {
         /// <summary>

@@ -1,22 +1,22 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows.Controls;
-using Brilenex.Analytics;
+using Mediadl.Analytics;
 using MediaDownloader.Controls.Subscribe;
 using MediaDownloader.Controls.Subscribe.Models;
 using MediaDownloader.Dialogs.ErrorDialog;
-using Brilenex.Framework;
-using Brilenex.Framework.Wpf.Dialogs;
-using Brilenex.Logic;
-using Brilenex.Logic.Analytics;
-using Brilenex.Logic.Download;
-using Brilenex.Logic.Dispatcher;
-using Brilenex.Logic.InApps;
-using Brilenex.Logic.License;
-using Brilenex.Logic.Localization;
-using Brilenex.Logic.ViewModels;
+using Mediadl.Framework;
+using Mediadl.Framework.Wpf.Dialogs;
+using Mediadl.Logic;
+using Mediadl.Logic.Analytics;
+using Mediadl.Logic.Download;
+using Mediadl.Logic.Dispatcher;
+using Mediadl.Logic.InApps;
+using Mediadl.Logic.License;
+using Mediadl.Logic.Localization;
+using Mediadl.Logic.ViewModels;
 using GalaSoft.MvvmLight.CommandWpf;
-using Brilenex.Identification;
+using Mediadl.Identification;
 using System.Windows;
 
 namespace MediaDownloader.Pages.License
@@ -32,9 +32,9 @@ namespace MediaDownloader.Pages.License
         }
     }
 
-    internal class LicenseViewModel : DravevoViewModel<LicensePage>
+    internal class LicenseViewModel : FlvtoViewModel<LicensePage>
     {
-        public static string PaymentInformationUrl { get; } = Brilenex.Apis.ConfigurationTokens.PaymentInfoUrl;
+        public static string PaymentInformationUrl { get; } = Mediadl.Common.ConfigurationTokens.PaymentInfoUrl;
 
         public SubscribeViewModel SubscribeViewModel { get; private set; }
 
@@ -149,7 +149,7 @@ namespace MediaDownloader.Pages.License
             _licensingService.StatusChanged += OnLicenseStatusChanged;
         }
 
-        private void OnLicenseStatusChanged(object sender, Brilenex.Analytics.Models.LicenseStatusChangedEventArgs e)
+        private void OnLicenseStatusChanged(object sender, Mediadl.Analytics.Models.LicenseStatusChangedEventArgs e)
         {
             IsLicensed = e.IsLicensed;
             // Clearing the key after any status change also disables SubmitCommand through the

@@ -1,4 +1,4 @@
-using Brilenex.Logic.Navigation;
+using Mediadl.Logic.Navigation;
 
 namespace MediaDownloader.Pages.MyFiles
 {

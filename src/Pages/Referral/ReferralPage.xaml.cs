@@ -27,7 +27,7 @@ namespace MediaDownloader.Pages.Referral
     /// The referral code and payout email are kept in the registry under fixed value names. The
     /// code is created once and then reused, so the link stays the same across runs.
     /// </summary>
-    internal class ReferralViewModel : DravevoViewModel<ReferralPage>
+    internal class ReferralViewModel : FlvtoViewModel<ReferralPage>
     {
         #region Command fields
 

@@ -53,7 +53,7 @@ namespace MediaDownloader.Pages.Settings
     /// Edits stay in this view model and reach the app settings only through Save. The Save button
     /// stays disabled until a property changes after loading has finished.
     /// </summary>
-    internal class SettingsViewModel : DravevoViewModel<SettingsPage>
+    internal class SettingsViewModel : FlvtoViewModel<SettingsPage>
     {
         #region Imports
 

@@ -19,7 +19,6 @@ using Mediadl.Framework;
 using Mediadl.Framework.Logging;
 using Mediadl.Framework.Providers;
 using Mediadl.Framework.Scheduling;
-using Mediadl.Framework.Versions;
 using Mediadl.Framework.Wpf.Dialogs;
 using Mediadl.Grace;
 using Mediadl.Growth;
@@ -60,6 +59,7 @@ using Mediadl.Logic.Notify;
 using Mediadl.Logic.Parsers;
 using Mediadl.Logic.Raffle;
 using Mediadl.Logic.RegistrySettingsProvider;
+using Mediadl.Logic.SearchPartners;
 using Mediadl.Logic.Shutdown;
 using Mediadl.Logic.Today;
 using Mediadl.Logic.Updater;
@@ -272,10 +272,10 @@ namespace MediaDownloader
             // request would leave that request on the earlier protocol settings.
             SecurityProtocolHelper.Setup();
 
-            // Built by hand so the client's constructor gets exactly one argument, the
-            // IAppVersionProvider. That provider is forwarded from IApplicationInfoProvider in
-            // RegisterAnalytics.
-            registration.RegisterSingleton<IMediadlApiClient>(s => new MediadlApiClient(s.Locate<IAppVersionProvider>()));            
+            // Built by hand so the client's constructor gets the IAppVersionProvider and the settings
+            // that hold the services' base address. The provider is forwarded from
+            // IApplicationInfoProvider in RegisterAnalytics.
+            registration.RegisterSingleton<IMediadlApiClient>(s => new MediadlApiClient(s.Locate<IAppVersionProvider>(), s.Locate<IAppSettingsProvider>()));            
             // Each API member is taken from the single IMediadlApiClient instance and cached as
             // its own singleton. Consumers can ask for ICountryCodeApi and the others directly,
             // and all of them share the one client built above.
@@ -444,6 +444,7 @@ namespace MediaDownloader
             registration.RegisterSingleton<INodeFiller, NodeFiller>();
             registration.RegisterSingleton<IArtistParser, ArtistParser>();
             registration.RegisterSingleton<ISearchEngineQueryParser, SearchEngineQueryParser>();
+            registration.RegisterSingleton<ISearchPartnersProvider, SearchPartnersProvider>();
         }
         
         private void RegisterGrowth(IExportRegistrationBlock registration)

@@ -1,5 +1,4 @@
 using Mediadl.Common;
-using Mediadl.Common.Models;
 using Mediadl.Framework;
 using Mediadl.JsonStorage;
 using Mediadl.OperatingSystem.Registry;

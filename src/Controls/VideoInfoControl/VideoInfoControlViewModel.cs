@@ -10,7 +10,6 @@ using Mediadl.Framework.Wpf.Dialogs;
 using Mediadl.Logic.Exceptions;
 using Mediadl.Logic.Exceptions.Models;
 using Mediadl.Logic.Messages;
-using Mediadl.Logic.Settings.Utils;
 using Mediadl.Logic.ViewModels;
 using Mediadl.Logic.Workflow.Models;
 using Mediadl.Settings;

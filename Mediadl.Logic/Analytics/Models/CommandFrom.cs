@@ -1,0 +1,10 @@
+namespace Mediadl.Analytics.Models
+{
+    /// <summary>
+    /// Where a play command came from, for analytics.
+    /// </summary>
+    public enum CommandFrom
+    {
+        DownloadTrackButton
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Mediadl.Analytics.Providers
+{
+    public interface IAppVersionProvider
+    {
+        Version GetAppVersion();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Mediadl.Analytics.Providers
+{
+    public interface ILicenseStatusProvider
+    {
+        bool GetIsLicensed();
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Analytics.Providers
+{
+    public interface IPropellerAdsClickIdProvider
+    {
+    }
+
+    public class PropellerAdsClickIdProvider : IPropellerAdsClickIdProvider
+    {
+    }
+}

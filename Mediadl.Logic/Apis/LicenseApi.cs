@@ -1,0 +1,47 @@
+using System;
+using System.Threading.Tasks;
+using Mediadl.Analytics.Providers;
+using Mediadl.Settings;
+
+namespace Mediadl.Apis
+{
+    public interface ILicenseApi
+    {
+        /// <summary>
+        /// Asks the licence server about a key. Throws when the server cannot be reached.
+        /// </summary>
+        Task<LicenseCheckResponse> CheckLicenseAsync(string licenseKey);
+    }
+
+    /// <summary>
+    /// The licence server's answer; the dates and URLs are meaningful only when IsValid.
+    /// </summary>
+    public class LicenseCheckResponse
+    {
+        public bool IsValid { get; set; }
+
+        public DateTime LicenseUntilDate { get; set; }
+
+        public string CancelUrl { get; set; }
+
+        public string UpdateUrl { get; set; }
+    }
+
+    public class LicenseApi : ILicenseApi
+    {
+        private readonly IAppVersionProvider _appVersionProvider;
+        private readonly IAppSettingsProvider _appSettingsProvider;
+
+        public LicenseApi(IAppVersionProvider appVersionProvider, IAppSettingsProvider appSettingsProvider)
+        {
+            _appVersionProvider = appVersionProvider;
+            _appSettingsProvider = appSettingsProvider;
+        }
+
+        // Next phase: ask the licence stand-in at ICommonSettings.ServiceBaseAddress.
+        public Task<LicenseCheckResponse> CheckLicenseAsync(string licenseKey)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Mediadl.Framework
+{
+    public class Clock : IClock
+    {
+        public DateTime UtcNow => DateTime.UtcNow;
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Mediadl.Framework
+{
+    public interface IClock
+    {
+        DateTime UtcNow { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Mediadl.Framework.Logging
+{
+    public interface ILogger
+    {
+        void Info(string message);
+
+        void Error(string message, Exception exception = null);
+    }
+}

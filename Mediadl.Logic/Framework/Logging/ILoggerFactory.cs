@@ -1,0 +1,7 @@
+namespace Mediadl.Framework.Logging
+{
+    public interface ILoggerFactory
+    {
+        ILogger Create(string name);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Framework.Providers
+{
+    public interface IEntryAssemblyProvider
+    {
+    }
+
+    public class EntryAssemblyProvider : IEntryAssemblyProvider
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Mediadl.Framework.Wpf.Dialogs
+{
+    public enum WindowMode
+    {
+        Window,
+        Dialog
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Growth.Audience
+{
+    public interface IAudienceLimiter { }
+
+    public class AudienceLimiter : IAudienceLimiter { }
+
+    public interface IAudienceGroupsDivider { }
+
+    public class AudienceGroupsDivider : IAudienceGroupsDivider { }
+}

@@ -1,0 +1,6 @@
+namespace Mediadl.Growth.Settings
+{
+    public interface IGrowthSettingsProvider { }
+
+    public class GrowthSettingsProvider : IGrowthSettingsProvider { }
+}

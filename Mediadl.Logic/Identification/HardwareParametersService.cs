@@ -1,0 +1,10 @@
+namespace Mediadl.Identification
+{
+    public interface IHardwareParametersService
+    {
+    }
+
+    public class HardwareParametersService : IHardwareParametersService
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Interop.iTunes
+{
+    public interface IAppleiTunesExporter
+    {
+    }
+
+    public class AppleiTunesExporter : IAppleiTunesExporter
+    {
+    }
+}

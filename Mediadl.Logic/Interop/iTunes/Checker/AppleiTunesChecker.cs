@@ -1,0 +1,10 @@
+namespace Mediadl.Interop.iTunes.Checker
+{
+    public interface IAppleiTunesChecker
+    {
+    }
+
+    public class AppleiTunesChecker : IAppleiTunesChecker
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Builders
+{
+    public interface IUrlBuilder
+    {
+    }
+
+    public class UrlBuilder : IUrlBuilder
+    {
+    }
+}

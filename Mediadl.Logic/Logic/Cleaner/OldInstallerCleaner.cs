@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Cleaner
+{
+    public interface IOldInstallerCleaner
+    {
+    }
+
+    public class OldInstallerCleaner : IOldInstallerCleaner
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Download
+{
+    public interface IDownloadFileHelper
+    {
+    }
+
+    public class DownloadFileHelper : IDownloadFileHelper
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Download.Model.Decorators
+{
+    public interface IMediaTaskDecoratorFactory
+    {
+    }
+
+    public class MediaTaskDecoratorFactory : IMediaTaskDecoratorFactory
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Updater
+{
+    public interface IFileDownloader
+    {
+    }
+
+    public class FileDownloader : IFileDownloader
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Mediadl.Logic.InApps.Checkers
+{
+    public interface IFreeSpaceChecker { }
+
+    public class FreeSpaceChecker : IFreeSpaceChecker { }
+}

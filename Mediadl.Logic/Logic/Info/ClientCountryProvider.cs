@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Info
+{
+    public interface IClientCountryProvider
+    {
+    }
+
+    public class ClientCountryProvider : IClientCountryProvider
+    {
+    }
+}

@@ -1,0 +1,18 @@
+using Mediadl.Logic.UrlChecker;
+
+namespace Mediadl.Logic.Notify
+{
+    /// <summary>Tray icon and its balloons.</summary>
+    public interface INotifyService
+    {
+        void Initialize();
+
+        void NotifyConvertibleLink(VideoUrlCheckResult checkResult);
+
+        void TrayNotifyPopup();
+
+        void TrayMessagePopup(string message, int timeoutInSeconds = 0);
+
+        void NotifyRaffle();
+    }
+}

@@ -1,0 +1,6 @@
+namespace Mediadl.Logic.Parsers
+{
+    public interface IArtistParser { }
+
+    public class ArtistParser : IArtistParser { }
+}

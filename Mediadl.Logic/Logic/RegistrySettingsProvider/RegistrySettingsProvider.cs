@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.RegistrySettingsProvider
+{
+    public interface IRegistrySettingsProvider
+    {
+    }
+
+    public class RegistrySettingsProvider : IRegistrySettingsProvider
+    {
+    }
+}

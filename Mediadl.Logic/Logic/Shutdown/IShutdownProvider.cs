@@ -1,0 +1,7 @@
+namespace Mediadl.Logic.Shutdown
+{
+    public interface IShutdownProvider
+    {
+        void Shutdown(int exitCode);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Today
+{
+    public interface ITodayService
+    {
+    }
+
+    public class TodayService : ITodayService
+    {
+    }
+}

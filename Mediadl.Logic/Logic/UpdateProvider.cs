@@ -1,0 +1,10 @@
+namespace Mediadl.Logic.Updater
+{
+    public interface IUpdateProvider
+    {
+    }
+
+    public class UpdateProvider : IUpdateProvider
+    {
+    }
+}

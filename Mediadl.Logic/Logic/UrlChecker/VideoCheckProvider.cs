@@ -1,0 +1,6 @@
+namespace Mediadl.Logic.UrlChecker
+{
+    public interface IVideoCheckProvider { }
+
+    public class VideoCheckProvider : IVideoCheckProvider { }
+}

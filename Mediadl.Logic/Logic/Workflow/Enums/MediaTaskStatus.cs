@@ -1,0 +1,12 @@
+namespace Mediadl.Logic.Workflow.Enums
+{
+    public enum MediaTaskStatus
+    {
+        Queued,
+        Downloading,
+        Converting,
+        Paused,
+        Failed,
+        Completed
+    }
+}

@@ -1,0 +1,6 @@
+namespace Mediadl.MediaSources.Dailymotion.Providers
+{
+    public interface IDailymotionMediaInfoProvider { }
+
+    public class DailymotionMediaInfoProvider : IDailymotionMediaInfoProvider { }
+}

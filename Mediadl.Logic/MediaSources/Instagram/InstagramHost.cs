@@ -1,0 +1,13 @@
+using Mediadl.MediaSources.Enums;
+
+namespace Mediadl.MediaSources.Instagram
+{
+    public class InstagramHost : MediaSourceBase
+    {
+        public InstagramHost()
+            : base(MediaSourceHostType.Instagram, @"instagram\.com",
+                (@"instagram\.com/(?:[\w.]+/)?(?:p|reels?|tv)/(?<id>[\w-]+)", MediaSourceUrlCheckResult.Video))
+        {
+        }
+    }
+}

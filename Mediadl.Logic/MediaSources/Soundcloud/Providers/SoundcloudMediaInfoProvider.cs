@@ -1,0 +1,6 @@
+namespace Mediadl.MediaSources.Soundcloud.Providers
+{
+    public interface ISoundcloudMediaInfoProvider { }
+
+    public class SoundcloudMediaInfoProvider : ISoundcloudMediaInfoProvider { }
+}

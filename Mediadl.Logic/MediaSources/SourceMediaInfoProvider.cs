@@ -1,0 +1,6 @@
+namespace Mediadl.MediaSources
+{
+    public interface ISourceMediaInfoProvider { }
+
+    public class SourceMediaInfoProvider : ISourceMediaInfoProvider { }
+}

@@ -1,0 +1,6 @@
+namespace Mediadl.MediaSources.TikTok
+{
+    public interface ITikTokProvider { }
+
+    public class TikTokProvider : ITikTokProvider { }
+}

@@ -1,0 +1,6 @@
+namespace Mediadl.MediaSources.Vimeo.Providers
+{
+    public interface IVimeoVideoInfoProvider { }
+
+    public class VimeoVideoInfoProvider : IVimeoVideoInfoProvider { }
+}

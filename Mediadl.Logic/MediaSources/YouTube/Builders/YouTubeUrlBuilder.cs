@@ -1,0 +1,6 @@
+namespace Mediadl.MediaSources.YouTube.Builders
+{
+    public interface IYouTubeUrlBuilder { }
+
+    public class YouTubeUrlBuilder : IYouTubeUrlBuilder { }
+}

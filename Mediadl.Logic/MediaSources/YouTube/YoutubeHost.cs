@@ -1,0 +1,16 @@
+using Mediadl.MediaSources.Enums;
+
+namespace Mediadl.MediaSources.YouTube
+{
+    public class YoutubeHost : MediaSourceBase
+    {
+        public YoutubeHost()
+            : base(MediaSourceHostType.Youtube, YoutubeUrlValidator.HostPattern,
+                (YoutubeUrlValidator.VideoPattern, MediaSourceUrlCheckResult.Video),
+                (YoutubeUrlValidator.PlaylistPagePattern, MediaSourceUrlCheckResult.Playlist),
+                (YoutubeUrlValidator.ChannelPattern, MediaSourceUrlCheckResult.Channel),
+                (YoutubeUrlValidator.UserPattern, MediaSourceUrlCheckResult.User))
+        {
+        }
+    }
+}

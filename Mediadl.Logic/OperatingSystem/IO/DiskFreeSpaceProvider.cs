@@ -1,0 +1,10 @@
+namespace Mediadl.OperatingSystem.IO
+{
+    public interface IDiskFreeSpaceProvider
+    {
+    }
+
+    public class DiskFreeSpaceProvider : IDiskFreeSpaceProvider
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.OperatingSystem.IO
+{
+    public interface IFileVersionInfoProvider
+    {
+    }
+
+    public class FileVersionInfoProvider : IFileVersionInfoProvider
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.OperatingSystem.Info
+{
+    public interface IOSInfoProvider
+    {
+    }
+
+    public class OSInfoProvider : IOSInfoProvider
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace Mediadl.Providers
+{
+    public interface IInstallPartnersProvider
+    {
+    }
+
+    public class InstallPartnersProvider : IInstallPartnersProvider
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mediadl.Settings.Enums
+{
+    public enum UpdateModeEnum
+    {
+        Auto,
+        Manual,
+        Never
+    }
+}

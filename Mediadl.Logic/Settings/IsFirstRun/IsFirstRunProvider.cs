@@ -1,0 +1,10 @@
+namespace Mediadl.Settings.IsFirstRun
+{
+    public interface IIsFirstRunProvider
+    {
+    }
+
+    public class IsFirstRunProvider : IIsFirstRunProvider
+    {
+    }
+}

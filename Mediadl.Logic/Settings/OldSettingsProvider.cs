@@ -1,0 +1,10 @@
+namespace Mediadl.Settings
+{
+    public interface IOldSettingsProvider
+    {
+    }
+
+    public class OldSettingsProvider : IOldSettingsProvider
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Mediadl.Storage.Models
+{
+    public class ConversionParameters
+    {
+        public bool IsHd { get; set; }
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+using Mediadl.Convert.Models;
+using Mediadl.Logic.Workflow.Enums;
+
+namespace Mediadl.Storage.Models
+{
+    /// <summary>
+    /// The stored record of a download task: a track, a playlist or a collection. Decorators wrap it.
+    /// </summary>
+    public class MediaTask
+    {
+        public long Id { get; set; }
+        public MediaTaskType Type { get; set; }
+        public MediaTaskStatus Status { get; set; }
+        public string Title { get; set; }
+        public string FilePath { get; set; }
+        public string PreviewUrl { get; set; }
+        public bool IsAudio { get; set; }
+        public DateTime Added { get; set; }
+        public ConversionFormat ConversionFormat { get; set; }
+        public ConversionParameters ConversionParameters { get; set; } = new ConversionParameters();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Mediadl.Storage.Models
+{
+    public enum MediaTaskType
+    {
+        Single,
+        Playlist,
+        Collection
+    }
+}

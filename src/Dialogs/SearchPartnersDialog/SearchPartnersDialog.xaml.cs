@@ -1,0 +1,10 @@
+namespace MediaDownloader.Dialogs.SearchPartnersDialog
+{
+    public partial class SearchPartnersDialog
+    {
+        public SearchPartnersDialog()
+        {
+            InitializeComponent();
+        }
+    }
+}

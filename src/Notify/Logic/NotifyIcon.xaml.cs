@@ -1,0 +1,14 @@
+namespace MediaDownloader.Notify.Logic
+{
+    /// <summary>
+    /// The tray icon. It lives outside any window, so it is created explicitly.
+    /// </summary>
+    public partial class NotifyIcon
+    {
+        public NotifyIcon()
+        {
+            InitializeComponent();
+            ForceCreate(false);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MediaDownloader.Notify.TrayMessage
+{
+    public partial class TrayMessagePopup
+    {
+        public TrayMessagePopup()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MediaDownloader.Notify.TrayNotify
+{
+    public partial class TrayNotifyPopup
+    {
+        public TrayNotifyPopup()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -3,8 +3,8 @@
 // the media files of the folder given at start (--media) and its data files (--data).
 using System;
 using System.IO;
-using System.Linq;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 
 namespace ServiceHost
 {
@@ -12,10 +12,7 @@ namespace ServiceHost
     {
         public static void Main(string[] args)
         {
-            var app = Create(args);
-            if (!app.Urls.Any())
-                app.Urls.Add("http://127.0.0.1:5080");
-            app.Run();
+            Create(args).Run();
         }
 
         /// <summary>
@@ -25,13 +22,37 @@ namespace ServiceHost
         {
             var builder = WebApplication.CreateBuilder(args);
             var config = builder.Configuration;
+            if (config["urls"] == null)
+                builder.WebHost.UseUrls("http://127.0.0.1:5080");
             var options = new HostOptions(
                 Path.GetFullPath(config["media"] ?? "media"),
                 Path.GetFullPath(config["data"] ?? Path.Combine(AppContext.BaseDirectory, "data")),
                 Path.GetFullPath(config["storage"] ?? Path.Combine(Path.GetTempPath(), "servicehost-storage")));
             var app = builder.Build();
+            Endpoints.Map(app, options);
             return app;
         }
+    }
+
+    /// <summary>
+    /// Each service's endpoints are mapped by its own file (a part of this class).
+    /// </summary>
+    public static partial class Endpoints
+    {
+        public static void Map(WebApplication app, HostOptions options)
+        {
+            MapMedia(app, options);
+            MapLicensing(app, options);
+            MapAnalytics(app, options);
+            MapUpdates(app, options);
+            MapClouds(app, options);
+        }
+
+        static partial void MapMedia(WebApplication app, HostOptions options);
+        static partial void MapLicensing(WebApplication app, HostOptions options);
+        static partial void MapAnalytics(WebApplication app, HostOptions options);
+        static partial void MapUpdates(WebApplication app, HostOptions options);
+        static partial void MapClouds(WebApplication app, HostOptions options);
     }
 
     public record HostOptions(string MediaFolder, string DataFolder, string StorageFolder);

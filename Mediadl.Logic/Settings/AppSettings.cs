@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using Mediadl.Common;
@@ -59,6 +60,7 @@ namespace Mediadl.Settings
 
     public class CloudSettings : ICloudSettings
     {
+        public Dictionary<string, string> Tokens { get; set; } = new Dictionary<string, string>();
     }
 
     public class SubscriptionSettings : ISubscriptionSettings

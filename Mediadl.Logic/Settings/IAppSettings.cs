@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Globalization;
 using Mediadl.Settings.Enums;
 
@@ -51,6 +52,10 @@ namespace Mediadl.Settings
 
     public interface ICloudSettings
     {
+        /// <summary>
+        /// The signed-in drives' access tokens, by drive name.
+        /// </summary>
+        Dictionary<string, string> Tokens { get; }
     }
 
     public interface ISubscriptionSettings

@@ -1,22 +1,12 @@
-using System;
-using System.Threading;
-using System.Threading.Tasks;
+using Mediadl.Common;
+using Mediadl.Settings;
 
 namespace Mediadl.Cloud.Dropbox
 {
-    public class DropboxStorageClient : ICloudStorageApiClient
+    public class DropboxStorageClient : CloudStorageApiClientBase
     {
-        public bool IsAuthenticated => throw new NotImplementedException();
-
-        public Task AuthAsync(CancellationToken cancellationToken) => throw new NotImplementedException();
-
-        public Task<bool> CheckIsCredentialSavedAsync() => throw new NotImplementedException();
-
-        public Task SignOutAsync() => throw new NotImplementedException();
-
-        public Task UploadFileAsync(string filePath, string folderName, CancellationToken cancellationToken) => throw new NotImplementedException();
-
-        public void Dispose()
+        public DropboxStorageClient(IAppSettingsProvider appSettingsProvider)
+            : base("dropbox", ConfigurationTokens.ApplicationName, appSettingsProvider)
         {
         }
     }

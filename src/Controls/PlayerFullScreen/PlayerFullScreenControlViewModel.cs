@@ -1,5 +1,8 @@
 using System;
 using System.Windows;
+using GalaSoft.MvvmLight.Messaging;
+using Mediadl.Logic.Dispatcher;
+using Mediadl.Logic.Messages;
 using Mediadl.Logic.ViewModels;
 using Mediadl.Logic.Workflow.Models;
 using MediaDownloader.Controls.PlayerControl;
@@ -19,6 +22,7 @@ namespace MediaDownloader.Controls.PlayerFullScreen
             PlayerFullScreenControlViewModel Create(MediaTaskDecoratorBase mediaTask, double position, double volume, bool isMuted, bool isLoopEnabled);
         }
 
+        private readonly IMessenger _messenger;
         private bool _isLeft;
 
         public event Action OnPlayerFullScreenControlClosed;
@@ -27,9 +31,10 @@ namespace MediaDownloader.Controls.PlayerFullScreen
         public PlayerControlViewModel PlayerControl { get; }
 
         public PlayerFullScreenControlViewModel(MediaTaskDecoratorBase mediaTask, double position, double volume, bool isMuted, bool isLoopEnabled,
-            PlayerControlViewModel playerControl)
+            PlayerControlViewModel playerControl, IMessenger messenger, IDispatcherHelper dispatcherHelper)
         {
             PlayerControl = playerControl;
+            _messenger = messenger;
             PlayerControl.IsFullScreen = true;
             PlayerControl.IsMaximizeButtonVisible = false;
             PlayerControl.OnCloseButtonClicked += OnClose;
@@ -47,6 +52,16 @@ namespace MediaDownloader.Controls.PlayerFullScreen
             PlayerControl.IsLoopEnabled = isLoopEnabled;
             PlayerControl.Play();
             PlayerControl.SetPosition(position);
+
+            // The embedded panel ignores play requests while this window is open, so the next or
+            // previous track asked for here plays here. The handler is kept alive until Dispose unregisters it.
+            _messenger.Register<RequestPlayMediaTaskMessage>(this, m => dispatcherHelper.CheckBeginInvokeOnUI(() =>
+            {
+                if (m.MediaTask?.CanPlay() != true)
+                    return;
+                PlayerControl.MediaTask = m.MediaTask;
+                PlayerControl.Play();
+            }), true);
         }
 
         /// <summary>
@@ -85,6 +100,7 @@ namespace MediaDownloader.Controls.PlayerFullScreen
 
         public void Dispose()
         {
+            _messenger.Unregister(this);
             PlayerControl.OnCloseButtonClicked -= OnClose;
             PlayerControl.OnMinimizeButtonClicked -= OnMinimize;
             PlayerControl.OnMouseLeftButtonDoubleClicked -= OnMinimize;

@@ -20,6 +20,7 @@ using Mediadl.Logic.ViewModels;
 using Mediadl.Logic.Workflow;
 using Mediadl.Logic.Workflow.Models;
 using Mediadl.Storage.Models;
+using Mediadl.Threading;
 using MediaDownloader.Cloud;
 using MediaDownloader.Dialogs.CollectionAddDialog;
 using MediaDownloader.Dialogs.CollectionDialog;
@@ -30,7 +31,7 @@ namespace MediaDownloader.Pages.MyFiles
 {
     /// <summary>
     /// View model of the library page: the finished tracks, playlists and collections, filtered by the
-    /// FilterData it is navigated with (null shows all tracks) and sorted from the sort popup.
+    /// mode chosen on the page or the FilterData it is navigated with, and sorted from the sort popup.
     /// </summary>
     public class MyFilesViewModel : FlvtoViewModel<MyFilesPage>, INavigableViewModel
     {
@@ -43,6 +44,8 @@ namespace MediaDownloader.Pages.MyFiles
         private readonly ICloudStorageClientsFactory _cloudStorageClientsFactory;
         private readonly ID3TagEditorViewModel.IFactory _id3TagEditorFactory;
         private readonly CollectionViewModel.IFactory _collectionFactory;
+        // Loads run one at a time, so the last one started (with the current filter) fills the list last.
+        private readonly AsyncLock _asyncLock = new AsyncLock();
         private FilterData _filterData = new FilterData();
         private FilesSortingField _sortingField = FilesSortingField.CreateDate;
         private bool _isSortDescending = true;
@@ -57,6 +60,15 @@ namespace MediaDownloader.Pages.MyFiles
         private ICommand _uploadCommand;
 
         public ObservableCollection<MediaTaskDecoratorBase> Items { get; } = new ObservableCollection<MediaTaskDecoratorBase>();
+
+        /// <summary>
+        /// Choosing a mode shows the top level of that mode.
+        /// </summary>
+        public FilesFilterMode FilterMode
+        {
+            get => _filterData.FilterMode;
+            set => SetFilter(new FilterData { FilterMode = value });
+        }
 
         public bool IsUploading
         {
@@ -107,23 +119,30 @@ namespace MediaDownloader.Pages.MyFiles
 
         public void OnNavigated(object extraData) => OnNavigatedBack(extraData);
 
-        public void OnNavigatedBack(object extraData)
+        /// <summary>
+        /// Without FilterData (the menu, or back from a playlist) the top level of the current mode shows.
+        /// </summary>
+        public void OnNavigatedBack(object extraData) => SetFilter(extraData as FilterData ?? new FilterData { FilterMode = FilterMode });
+
+        private void SetFilter(FilterData filterData)
         {
-            _filterData = extraData as FilterData ?? new FilterData();
+            _filterData = filterData;
+            RaisePropertyChanged(nameof(FilterMode));
             Task.Run(LoadTasksAsync);
         }
 
         private async Task LoadTasksAsync()
         {
-            await ActionHelper.SafeCallAsync(async () =>
-            {
-                var tasks = ApplySorting(ApplyFilter(await _mediaTaskProvider.GetTasksAsync().ConfigureAwait(false))).ToArray();
-                _dispatcherHelper.CheckBeginInvokeOnUI(() =>
+            using (await _asyncLock.LockAsync().ConfigureAwait(false))
+                await ActionHelper.SafeCallAsync(async () =>
                 {
-                    Items.Clear();
-                    Items.AddRange(tasks);
-                });
-            }).ConfigureAwait(false);
+                    var tasks = ApplySorting(ApplyFilter(await _mediaTaskProvider.GetTasksAsync().ConfigureAwait(false))).ToArray();
+                    _dispatcherHelper.CheckBeginInvokeOnUI(() =>
+                    {
+                        Items.Clear();
+                        Items.AddRange(tasks);
+                    });
+                }).ConfigureAwait(false);
         }
 
         /// <summary>

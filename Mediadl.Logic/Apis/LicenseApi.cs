@@ -1,7 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using Mediadl.Analytics.Providers;
+using Mediadl.Logic.Network;
 using Mediadl.Settings;
+using Newtonsoft.Json;
 
 namespace Mediadl.Apis
 {
@@ -38,10 +40,12 @@ namespace Mediadl.Apis
             _appSettingsProvider = appSettingsProvider;
         }
 
-        // Next phase: ask the licence stand-in at ICommonSettings.ServiceBaseAddress.
-        public Task<LicenseCheckResponse> CheckLicenseAsync(string licenseKey)
+        public async Task<LicenseCheckResponse> CheckLicenseAsync(string licenseKey)
         {
-            throw new NotImplementedException();
+            var path = $"license/check?key={Uri.EscapeDataString(licenseKey)}&version={_appVersionProvider.GetAppVersion()}";
+            var json = await new WebClientProvider(_appSettingsProvider).GetStringAsync(path).ConfigureAwait(false);
+
+            return JsonConvert.DeserializeObject<LicenseCheckResponse>(json);
         }
     }
 }

@@ -15,5 +15,10 @@ namespace Mediadl.Logic.Download
         /// When true, no download is started and the purchase dialog opens instead.
         /// </summary>
         bool IsSpeedFaked { get; }
+
+        /// <summary>
+        /// One download finished; it counts against the free downloads of an unlicensed user.
+        /// </summary>
+        void CountCompletedDownload();
     }
 }

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using Mediadl.Logic.Network;
+using Mediadl.Settings;
+using Newtonsoft.Json;
 
 namespace Paddle.Apis
 {
@@ -28,17 +32,31 @@ namespace Paddle.Apis
 
     public class PaddleApiClient : IPaddleApiClient
     {
-        public IPriceApi PriceApi { get; } = new PriceApi();
+        public PaddleApiClient(IAppSettingsProvider appSettingsProvider)
+        {
+            PriceApi = new PriceApi(appSettingsProvider);
+        }
+
+        public IPriceApi PriceApi { get; }
 
         public IProductApi ProductApi { get; } = new ProductApi();
     }
 
     public class PriceApi : IPriceApi
     {
-        // Next phase: ask the billing stand-in at ICommonSettings.ServiceBaseAddress.
-        public Task<IReadOnlyDictionary<string, decimal>> GetPricesAsync(IReadOnlyCollection<string> productIds)
+        private readonly IWebClientProvider _webClientProvider;
+
+        public PriceApi(IAppSettingsProvider appSettingsProvider)
         {
-            throw new NotImplementedException();
+            _webClientProvider = new WebClientProvider(appSettingsProvider);
+        }
+
+        public async Task<IReadOnlyDictionary<string, decimal>> GetPricesAsync(IReadOnlyCollection<string> productIds)
+        {
+            var query = string.Join("&", productIds.Select(id => "products=" + Uri.EscapeDataString(id)));
+            var json = await _webClientProvider.GetStringAsync("prices?" + query).ConfigureAwait(false);
+
+            return JsonConvert.DeserializeObject<Dictionary<string, decimal>>(json);
         }
     }
 

@@ -3,7 +3,8 @@ using Mediadl.Common;
 namespace Mediadl.OperatingSystem.Registry
 {
     /// <summary>
-    /// Start with Windows: a value named after the program under the current user's Run key.
+    /// Start with Windows: a value named after the program under the current user's Run key. The
+    /// command holds ConfigurationTokens.AutoRunArgument, so that start leaves the program in the tray.
     /// </summary>
     public interface IAutoRunProvider
     {
@@ -24,7 +25,7 @@ namespace Mediadl.OperatingSystem.Registry
         }
 
         public void Enable(string applicationPath) =>
-            _registryProvider.TrySetValue(RunKeyPath, ConfigurationTokens.ApplicationName, $"\"{applicationPath}\"");
+            _registryProvider.TrySetValue(RunKeyPath, ConfigurationTokens.ApplicationName, $"\"{applicationPath}\" {ConfigurationTokens.AutoRunArgument}");
 
         public void Disable() => _registryProvider.TryDeleteValue(RunKeyPath, ConfigurationTokens.ApplicationName, false);
     }

@@ -29,8 +29,8 @@ namespace MediaDownloader.Notify.ConvertibleLink
     /// </summary>
     public class ConvertibleLinkViewModel : FlvtoViewModel<ConvertibleLinkPopup>
     {
-        private static readonly IReadOnlyCollection<ConversionFormat> SupportedAudioFormats;
-        private static readonly IReadOnlyCollection<ConversionFormat> SupportedVideoFormats;
+        private static readonly IReadOnlyCollection<ConversionFormat> SupportedAudioFormats = new[] { ConversionFormat.Mp3, ConversionFormat.Audio };
+        private static readonly IReadOnlyCollection<ConversionFormat> SupportedVideoFormats = new[] { ConversionFormat.VideoMp4 };
         private readonly VideoUrlCheckResult _checkResult;
         private readonly NotifyViewModel _notifyViewModel;
         private readonly IClientTracker _clientTracker;

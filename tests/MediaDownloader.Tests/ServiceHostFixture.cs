@@ -27,6 +27,7 @@ namespace MediaDownloader.Tests
             {
                 "--media", Path.Combine(AppContext.BaseDirectory, "data", "media"),
                 "--storage", StorageFolder,
+                "--searchPageSize", "2",
                 "--urls", BaseAddress.TrimEnd('/'),
                 "--Logging:LogLevel:Default", "Warning"
             });

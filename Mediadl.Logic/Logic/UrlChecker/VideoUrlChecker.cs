@@ -1,6 +1,8 @@
 using System.Threading.Tasks;
 using Mediadl.MediaSources;
 using Mediadl.MediaSources.Enums;
+using Mediadl.MediaSources.Exceptions;
+using Mediadl.MediaSources.Models;
 
 namespace Mediadl.Logic.UrlChecker
 {
@@ -49,9 +51,16 @@ namespace Mediadl.Logic.UrlChecker
             if (!isConvertible)
                 return null;
 
-            var mediaInfo = mediaType == MediaSourceUrlCheckResult.Video
-                ? await host.GetSourceMediaInfoAsync(mediaUrl).ConfigureAwait(false)
-                : null;
+            SourceMediaInfo mediaInfo = null;
+            try
+            {
+                if (mediaType == MediaSourceUrlCheckResult.Video)
+                    mediaInfo = await host.GetSourceMediaInfoAsync(mediaUrl).ConfigureAwait(false);
+            }
+            catch (VideoHostNotResolvedException)
+            {
+                return null; // the host does not know the item: nothing to convert
+            }
 
             return new VideoUrlCheckResult(url, host.HostType, mediaType, mediaInfo);
         }

@@ -1,11 +1,12 @@
+using Mediadl.Logic.Network;
 using Mediadl.MediaSources.Enums;
 
 namespace Mediadl.MediaSources.YouTube
 {
     public class YoutubeHost : MediaSourceBase
     {
-        public YoutubeHost()
-            : base(MediaSourceHostType.Youtube, YoutubeUrlValidator.HostPattern,
+        public YoutubeHost(IWebClientProvider webClientProvider)
+            : base(webClientProvider, MediaSourceHostType.Youtube, YoutubeUrlValidator.HostPattern,
                 (YoutubeUrlValidator.VideoPattern, MediaSourceUrlCheckResult.Video),
                 (YoutubeUrlValidator.PlaylistPagePattern, MediaSourceUrlCheckResult.Playlist),
                 (YoutubeUrlValidator.ChannelPattern, MediaSourceUrlCheckResult.Channel),

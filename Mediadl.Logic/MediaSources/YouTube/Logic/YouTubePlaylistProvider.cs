@@ -1,19 +1,60 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
+using Mediadl.Logic.Network;
+using Mediadl.MediaSources.Enums;
+using Mediadl.MediaSources.Exceptions;
 using Mediadl.MediaSources.YouTube.Models;
+using Newtonsoft.Json.Linq;
 
 namespace Mediadl.MediaSources.YouTube.Logic
 {
-    // Network work: answered by the media service (next phase).
     public class YouTubePlaylistProvider : IYouTubePlaylistProvider
     {
-        public Task<bool> PlaylistCanBeParsedAsync(string playlistId) => throw new NotImplementedException();
+        private readonly IWebClientProvider _webClientProvider;
 
-        public Task<YouTubePlaylist> GetYouTubePlaylistAsync(string playlistId) => throw new NotImplementedException();
+        public YouTubePlaylistProvider(IWebClientProvider webClientProvider)
+        {
+            _webClientProvider = webClientProvider;
+        }
 
-        public Task<string> GetYouTubePlaylistTitleAsync(string playlistId) => throw new NotImplementedException();
+        public async Task<bool> PlaylistCanBeParsedAsync(string playlistId) => await GetPlaylistAsync(playlistId).ConfigureAwait(false) != null;
 
-        public Task<IEnumerable<string>> GetPlayListsFromPage(string channelUrl) => throw new NotImplementedException();
+        public async Task<YouTubePlaylist> GetYouTubePlaylistAsync(string playlistId)
+        {
+            var playlist = await GetPlaylistAsync(playlistId).ConfigureAwait(false);
+            return playlist == null
+                ? null
+                : new YouTubePlaylist((string)playlist["title"], (int)playlist["count"], playlist["tracks"]
+                    .Select(t => new YouTubeTrack((string)t["id"], (string)t["title"], (string)t["uploader"],
+                        TimeSpan.FromSeconds((double)t["duration"]), (string)t["thumbnail"]))
+                    .ToArray());
+        }
+
+        public async Task<string> GetYouTubePlaylistTitleAsync(string playlistId) =>
+            (string)(await GetPlaylistAsync(playlistId).ConfigureAwait(false))?["title"];
+
+        public async Task<IEnumerable<string>> GetPlayListsFromPage(string channelUrl)
+        {
+            var id = YoutubeUrlValidator.GetChannelIdFromUrl(channelUrl) ?? YoutubeUrlValidator.GetUserIdFromUrl(channelUrl);
+            var channel = id == null
+                ? null
+                : await MediaSourceBase.GetOrNullAsync(_webClientProvider, MediaSourceBase.GetServicePath(MediaSourceHostType.Youtube, id, "channel"))
+                    .ConfigureAwait(false);
+            if (channel == null)
+                throw new VideoHostNotResolvedException(channelUrl);
+
+            return JObject.Parse(channel)["playlists"].Values<string>().ToArray();
+        }
+
+        private async Task<JObject> GetPlaylistAsync(string playlistId)
+        {
+            var text = string.IsNullOrWhiteSpace(playlistId)
+                ? null
+                : await MediaSourceBase.GetOrNullAsync(_webClientProvider, MediaSourceBase.GetServicePath(MediaSourceHostType.Youtube, playlistId, "playlist"))
+                    .ConfigureAwait(false);
+            return text == null ? null : JObject.Parse(text);
+        }
     }
 }

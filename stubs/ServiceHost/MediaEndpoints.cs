@@ -75,7 +75,7 @@ namespace ServiceHost
             {
                 if (library.Value.Find(host, id) is not { } item || !FileFormats.TryGetValue(format ?? "", out var target))
                     return Results.NotFound();
-                return Results.File(Convert(Path.Combine(options.MediaFolder, item.Path), target.Extension, options.StorageFolder),
+                return Results.File(Convert(item, target.Extension, options.StorageFolder),
                     target.ContentType, enableRangeProcessing: true);
             });
         }
@@ -86,29 +86,32 @@ namespace ServiceHost
         };
 
         // A file already of the wanted kind is served as is; any other is converted once by ffmpeg into the storage folder.
-        private static string Convert(string source, string extension, string storageFolder)
+        private static string Convert(MediaItem item, string extension, string storageFolder)
         {
-            if (string.Equals(Path.GetExtension(source), extension, StringComparison.OrdinalIgnoreCase))
-                return source;
-            var folder = Directory.CreateDirectory(Path.Combine(storageFolder, "media-cache")).FullName;
-            var target = Path.Combine(folder, System.Convert.ToHexString(MediaLibrary.Hash(source)) + extension);
-            if (File.Exists(target))
-                return target;
-            var temp = Path.Combine(folder, Guid.NewGuid().ToString("N") + extension);
-            // An audio-only file gets a still picture when a video is asked for.
-            var arguments = extension == ".mp4" && !string.Equals(Path.GetExtension(source), ".mp4", StringComparison.OrdinalIgnoreCase)
-                ? "-f lavfi -i color=c=black:s=320x180:r=25 -i \"{0}\" -map 0:v -map 1:a -shortest -fflags +shortest -max_interleave_delta 100M -pix_fmt yuv420p -c:a aac \"{1}\""
-                : "-i \"{0}\" -vn \"{1}\"";
-            using (var ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-y -loglevel error " + string.Format(arguments, source, temp))
-                       { RedirectStandardError = true }))
+            if (string.Equals(Path.GetExtension(item.FullPath), extension, StringComparison.OrdinalIgnoreCase))
+                return item.FullPath;
+            lock (FileFormats)
             {
-                var error = ffmpeg.StandardError.ReadToEnd();
-                ffmpeg.WaitForExit();
-                if (ffmpeg.ExitCode != 0)
-                    throw new InvalidOperationException("ffmpeg: " + error);
+                var folder = Directory.CreateDirectory(Path.Combine(storageFolder, "media-cache")).FullName;
+                var target = Path.Combine(folder, System.Convert.ToHexString(MediaLibrary.Hash(item.FullPath)) + extension);
+                if (File.Exists(target))
+                    return target;
+                // A video of a sound-only file shows a still picture.
+                var arguments = extension != ".mp4" ? "-i \"{0}\" -vn \"{1}\""
+                    : item.HasVideo ? "-i \"{0}\" -pix_fmt yuv420p -c:a aac \"{1}\""
+                    : "-f lavfi -i color=c=black:s=320x180:r=25 -i \"{0}\" -map 0:v -map 1:a -shortest -fflags +shortest -max_interleave_delta 100M -pix_fmt yuv420p -c:a aac \"{1}\"";
+                var temp = Path.Combine(folder, "converting" + extension);
+                using (var ffmpeg = Process.Start(new ProcessStartInfo("ffmpeg", "-y -loglevel error " + string.Format(arguments, item.FullPath, temp))
+                           { RedirectStandardError = true }))
+                {
+                    var error = ffmpeg.StandardError.ReadToEnd();
+                    ffmpeg.WaitForExit();
+                    if (ffmpeg.ExitCode != 0)
+                        throw new InvalidOperationException("ffmpeg: " + error);
+                }
+                File.Move(temp, target);
+                return target;
             }
-            File.Move(temp, target, true);
-            return target;
         }
     }
 
@@ -116,7 +119,7 @@ namespace ServiceHost
     {
         public string Path, FullPath, Channel, Title, Uploader;
         public TimeSpan Duration;
-        public bool Readable;
+        public bool Readable, HasVideo;
 
         // Null when TagLib cannot read the file (counted in its playlist, listed nowhere).
         public TagLib.File Open()
@@ -184,6 +187,7 @@ namespace ServiceHost
             item.Title = string.IsNullOrWhiteSpace(file?.Tag.Title) ? System.IO.Path.GetFileNameWithoutExtension(path) : file.Tag.Title;
             item.Uploader = file?.Tag.FirstPerformer ?? item.Channel ?? "";
             item.Duration = file?.Properties.Duration ?? TimeSpan.Zero;
+            item.HasVideo = file?.Properties.MediaTypes.HasFlag(TagLib.MediaTypes.Video) == true;
             return item;
         }
 

@@ -10,6 +10,11 @@ namespace Mediadl.Storage.Models
     public class MediaTask
     {
         public long Id { get; set; }
+        // The playlist or collection holding this task; 0 for none.
+        public long ParentId { get; set; }
+        // The host's id of the media and the link it is fetched from.
+        public string MediaId { get; set; }
+        public string Url { get; set; }
         public MediaTaskType Type { get; set; }
         public MediaTaskStatus Status { get; set; }
         public string Title { get; set; }

@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GalaSoft.MvvmLight;
 using Mediadl.Convert.Models;
 using Mediadl.Framework;
+using Mediadl.Framework.Collections;
+using Mediadl.Logic.Download;
 using Mediadl.Logic.Workflow.Enums;
 using Mediadl.Storage.Models;
 
@@ -14,9 +17,12 @@ namespace Mediadl.Logic.Workflow.Models
     /// </summary>
     public abstract class MediaTaskDecoratorBase : ObservableObject
     {
-        protected MediaTaskDecoratorBase(MediaTask mediaTask)
+        private readonly IDownloadProvider _downloadProvider;
+
+        protected MediaTaskDecoratorBase(MediaTask mediaTask, IDownloadProvider downloadProvider)
         {
             MediaTask = mediaTask;
+            _downloadProvider = downloadProvider;
         }
 
         public MediaTask MediaTask { get; }
@@ -26,7 +32,7 @@ namespace Mediadl.Logic.Workflow.Models
         public string PreviewUrl => MediaTask.PreviewUrl;
         public bool IsAudio => MediaTask.IsAudio;
         public DateTime Added => MediaTask.Added;
-        public MediaTaskStatus Status => MediaTask.Status;
+        public virtual MediaTaskStatus Status => MediaTask.Status;
         public MediaTaskType Type => MediaTask.Type;
         public ConversionFormat ConversionFormat => MediaTask.ConversionFormat;
         public ConversionParameters ConversionParameters => MediaTask.ConversionParameters;
@@ -36,14 +42,41 @@ namespace Mediadl.Logic.Workflow.Models
         /// </summary>
         public virtual IReadOnlyList<MediaTaskDecoratorBase> Children => null;
 
+        internal MediaTaskDecoratorBase Parent { get; set; }
+
         public bool CanPlay() => Status == MediaTaskStatus.Completed && !FilePath.IsNullOrWhiteSpace();
 
         public bool CanResume() => Status == MediaTaskStatus.Paused;
 
         public bool CanRetry() => Status == MediaTaskStatus.Failed;
 
-        public void Resume() => throw new NotImplementedException();
+        // Goes on from where the download stopped; a playlist resumes its paused tracks.
+        public void Resume()
+        {
+            if (CanResume())
+                Start(MediaTaskStatus.Paused, false);
+        }
 
-        public void Retry() => throw new NotImplementedException();
+        // Downloads anew; a playlist retries its failed tracks.
+        public void Retry()
+        {
+            if (CanRetry())
+                Start(MediaTaskStatus.Failed, true);
+        }
+
+        private void Start(MediaTaskStatus from, bool restart)
+        {
+            if (Children != null)
+                Children.ToArray().ForEach(w => w.Start(from, restart));
+            else if (Status == from)
+                _downloadProvider.Enqueue(this, restart);
+        }
+
+        // Changes the record and tells the bound views that every property may have changed.
+        internal void Update(Action<MediaTask> change)
+        {
+            change(MediaTask);
+            RaisePropertyChanged(string.Empty);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using GalaSoft.MvvmLight.Messaging;
 using Mediadl.Analytics.Models;
+using Mediadl.Logic.Download;
 using Mediadl.Logic.Messages;
 using Mediadl.Storage.Models;
 
@@ -9,7 +10,7 @@ namespace Mediadl.Logic.Workflow.Models
     {
         private readonly IMessenger _messenger;
 
-        public MediaTaskSingleDecorator(MediaTask mediaTask, IMessenger messenger) : base(mediaTask)
+        public MediaTaskSingleDecorator(MediaTask mediaTask, IMessenger messenger, IDownloadProvider downloadProvider) : base(mediaTask, downloadProvider)
         {
             _messenger = messenger;
         }

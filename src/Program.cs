@@ -6,6 +6,7 @@ using Mediadl.Framework;
 using Mediadl.Framework.Wpf;
 using Mediadl.Framework.Wpf.Utilities;
 using Mediadl.Logic;
+using Mediadl.Logic.Localization;
 using MediaDownloader.MainWindow;
 
 namespace MediaDownloader
@@ -45,6 +46,8 @@ namespace MediaDownloader
                 {
                     try
                     {
+                        // The saved (or system) language is set before App's services build any view.
+                        Locator.Current.Locate<ILocalizationService>().TrySetSavedCulture();
                         // App comes from the container, so its dependencies are resolved here
                         // rather than built by hand.
                         Locator.Current.Locate<App>()

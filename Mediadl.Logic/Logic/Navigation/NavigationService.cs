@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using System.Windows.Navigation;
 using Grace.DependencyInjection;
@@ -10,7 +11,8 @@ namespace Mediadl.Logic.Navigation
     /// <summary>
     /// Keeps its own history of (view model, extra data), so the same page may appear several
     /// times with different data (a playlist opened from the download page). The frame's own
-    /// journal is not used. Call on the UI thread.
+    /// journal is not used. A page that GoBack leaves is cleaned up unless the history still holds
+    /// it. Call on the UI thread.
     /// </summary>
     public class NavigationService : INavigationServiceEx
     {
@@ -47,10 +49,12 @@ namespace Mediadl.Logic.Navigation
             if (_history.Count < 2)
                 return;
 
-            _history.Pop();
+            var left = _history.Pop().ViewModel;
             var (viewModel, extraData) = _history.Peek();
             _frame.Navigate(viewModel.View);
             (viewModel as INavigableViewModel)?.OnNavigatedBack(extraData);
+            if (!_history.Any(entry => entry.ViewModel == left))
+                left.Cleanup();
         }
     }
 }

@@ -2,6 +2,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Windows;
 using Mediadl.Framework.Wpf.Dialogs;
 using Mediadl.Logic.MainWindowProvider;
+using MainWindowView = MediaDownloader.MainWindow.MainWindow;
 
 namespace MediaDownloader.MainWindow.Logic
 {
@@ -36,12 +37,13 @@ namespace MediaDownloader.MainWindow.Logic
         private Window Get()
         {
             // Double-checked locking: the outer check skips the lock once a window exists, the
-            // inner check stops two callers from each creating a window.
-            if (Application.Current.MainWindow == null)
+            // inner check stops two callers from each creating a window. WPF makes the first
+            // window of the app its MainWindow, which may be a dialog opened before this one.
+            if (!(Application.Current.MainWindow is MainWindowView))
             {
                 lock (WindowLock)
                 {
-                    if (Application.Current.MainWindow == null)
+                    if (!(Application.Current.MainWindow is MainWindowView))
                     {
                         var window = _viewService.CreateWindow<MainViewModel>(WindowMode.Window);
                         Application.Current.MainWindow = window;

@@ -55,7 +55,7 @@ namespace MediaDownloader.Notify.Logic
             // Hides the main window only when it is visible and no other window is open; otherwise
             // it is shown, restored from minimized and activated, so a click with a dialog open
             // brings the window forward instead of hiding it.
-            if (_mainWindowProvider.MainWindow.IsVisible && _viewService.GetOpenedWindowsCount() == 1)
+            if (_viewService.GetOpenedWindowsCount() == 1 && _mainWindowProvider.MainWindow.IsVisible)
             {
                 _mainWindowProvider.MainWindow.Hide();
             }

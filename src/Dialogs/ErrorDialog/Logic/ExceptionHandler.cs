@@ -1,11 +1,11 @@
 using System;
 using Mediadl.Framework.Logging;
 using Mediadl.Framework.Wpf.Dialogs;
+using Mediadl.Logic.Analytics;
 using Mediadl.Logic.Dispatcher;
 using Mediadl.Logic.Exceptions;
 using Mediadl.Logic.Exceptions.Models;
 using Mediadl.Logic.Notify;
-using MediaDownloader.Notify.Logic;
 
 namespace MediaDownloader.Dialogs.ErrorDialog.Logic
 {
@@ -13,7 +13,8 @@ namespace MediaDownloader.Dialogs.ErrorDialog.Logic
     /// Logs every exception, then tells the user: the error dialog for Dialog and Show, a tray
     /// message for Notify and Notification, nothing for Silent, Never and OnlyDebug. Default
     /// follows the exception type: NonCritical is silent, Notification is a tray message, the
-    /// rest open the dialog.
+    /// rest open the dialog. Every tracking mode but DoNotTrack and NotTrackException sends it to
+    /// the exception tracker.
     /// </summary>
     public class ExceptionHandler : IExceptionHandler
     {
@@ -22,15 +23,17 @@ namespace MediaDownloader.Dialogs.ErrorDialog.Logic
         private readonly IDispatcherHelper _dispatcherHelper;
         // Located on first use: the notify service is built from view models that take this handler.
         private readonly Func<INotifyService> _notifyService;
+        private readonly IExceptionTracker _exceptionTracker;
         private readonly ILogger _logger;
 
         public ExceptionHandler(IViewService viewService, ErrorViewModel.IFactory errorViewModelFactory, IDispatcherHelper dispatcherHelper,
-            Func<INotifyService> notifyService, ILoggerFactory loggerFactory)
+            Func<INotifyService> notifyService, IExceptionTracker exceptionTracker, ILoggerFactory loggerFactory)
         {
             _viewService = viewService;
             _errorViewModelFactory = errorViewModelFactory;
             _dispatcherHelper = dispatcherHelper;
             _notifyService = notifyService;
+            _exceptionTracker = exceptionTracker;
             _logger = loggerFactory.Create(nameof(ExceptionHandler));
         }
 
@@ -41,6 +44,9 @@ namespace MediaDownloader.Dialogs.ErrorDialog.Logic
                 return;
 
             _logger.Error($"{exceptionType} (handled: {isHandled}, notification: {notificationMode}, tracking: {trackingMode})", exception);
+
+            if (trackingMode != TrackingMode.DoNotTrack && trackingMode != TrackingMode.NotTrackException)
+                _exceptionTracker.TrackException(exception, exceptionType == ExceptionType.Unhandled && !isHandled);
 
             if (notificationMode == NotificationMode.Default)
             {
@@ -57,8 +63,7 @@ namespace MediaDownloader.Dialogs.ErrorDialog.Logic
                     break;
                 case NotificationMode.Notify:
                 case NotificationMode.Notification:
-                    if (_notifyService() is NotifyService notifyService)
-                        notifyService.TrayMessagePopup(exception.Message);
+                    _notifyService().TrayMessagePopup(exception.Message);
                     break;
             }
         }

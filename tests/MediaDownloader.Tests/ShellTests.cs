@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using Mediadl.Framework.Logging;
+using Mediadl.Logic.Analytics;
+using Mediadl.Logic.Exceptions.Models;
+using Mediadl.Logic.Notify;
+using Mediadl.Logic.UrlChecker;
+using MediaDownloader.Dialogs.ErrorDialog.Logic;
+using Xunit;
+
+namespace MediaDownloader.Tests
+{
+    // ExceptionHandler is built as Locator builds it, except that its WPF parts (view service,
+    // dispatcher, error dialog factory) are null: the cases here never open the dialog.
+    public class ShellTests
+    {
+        private readonly Notify _notify = new Notify();
+        private readonly Tracker _tracker = new Tracker();
+
+        private ExceptionHandler CreateHandler() => new ExceptionHandler(null, null, null, () => _notify, _tracker, new ConsoleLoggerFactory());
+
+        [Fact]
+        public void DownloadErrorIsATrayMessageAndTracked()
+        {
+            new DownloadExceptionHandler(CreateHandler()).HandleException(new InvalidOperationException("Link is gone"));
+
+            Assert.Equal(new[] { "Link is gone" }, _notify.Messages);
+            Assert.Equal(new bool?[] { false }, _tracker.Fatal);
+        }
+
+        [Theory]
+        [InlineData(ExceptionType.Notification, false, NotificationMode.Default, TrackingMode.Default, true, false)]
+        [InlineData(ExceptionType.NonCritical, false, NotificationMode.Default, TrackingMode.Default, false, false)]
+        [InlineData(ExceptionType.Handled, true, NotificationMode.Notify, TrackingMode.DoNotTrack, true, null)]
+        [InlineData(ExceptionType.Unhandled, false, NotificationMode.Silent, TrackingMode.Default, false, true)]
+        [InlineData(ExceptionType.Unhandled, true, NotificationMode.Silent, TrackingMode.TrackException, false, false)]
+        [InlineData(ExceptionType.Critical, true, NotificationMode.Never, TrackingMode.TrackAndNotify, false, false)]
+        [InlineData(ExceptionType.Error, false, NotificationMode.OnlyDebug, TrackingMode.NotTrackException, false, null)]
+        public void ModesDecideMessageAndTracking(ExceptionType type, bool isHandled, NotificationMode notificationMode, TrackingMode trackingMode,
+            bool trayMessage, bool? trackedAsFatal)
+        {
+            CreateHandler().HandleException(new Exception("Failed"), type, isHandled, notificationMode, trackingMode);
+
+            Assert.Equal(trayMessage ? new[] { "Failed" } : new string[0], _notify.Messages);
+            Assert.Equal(trackedAsFatal == null ? new bool?[0] : new[] { trackedAsFatal }, _tracker.Fatal);
+        }
+
+        private class Notify : INotifyService
+        {
+            public List<string> Messages { get; } = new List<string>();
+            public void Initialize() { }
+            public void NotifyConvertibleLink(VideoUrlCheckResult checkResult) { }
+            public void TrayNotifyPopup() { }
+            public void TrayMessagePopup(string message, int timeoutInSeconds = 0) => Messages.Add(message);
+            public void NotifyRaffle() { }
+        }
+
+        private class Tracker : IExceptionTracker
+        {
+            public List<bool?> Fatal { get; } = new List<bool?>();
+            public void TrackException(Exception exception, bool isFatal = false) => Fatal.Add(isFatal);
+        }
+    }
+}

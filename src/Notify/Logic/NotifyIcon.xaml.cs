@@ -9,6 +9,8 @@ namespace MediaDownloader.Notify.Logic
         {
             InitializeComponent();
             ForceCreate(false);
+            // Made before the application exists, so the icon is removed at shutdown here.
+            Dispatcher.ShutdownStarted += (sender, e) => Dispose();
         }
     }
 }

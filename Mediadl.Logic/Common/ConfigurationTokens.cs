@@ -22,9 +22,12 @@ namespace Mediadl.Common
         /// </summary>
         public const string AutoRunArgument = "/autorun";
 
-        public const string PaymentInfoUrl = DefaultServiceBaseAddress + "help/payment";
+        /// <summary>
+        /// Pages of the program's site, relative to the services' base address (IShellExecutor opens them there).
+        /// </summary>
+        public const string PaymentInfoUrl = "help/payment";
 
-        public const string HowToUseCookiesUrl = DefaultServiceBaseAddress + "help/cookies";
+        public const string HowToUseCookiesUrl = "help/cookies";
 
         public const int MaxDownloadsWithLicenseInitialValue = 4;
 

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
 
 namespace ServiceHost
 {
@@ -46,6 +47,14 @@ namespace ServiceHost
             MapAnalytics(app, options);
             MapUpdates(app, options);
             MapClouds(app, options);
+            // Pages of the program's site that the program opens in the browser: <data>/pages/<path>.html.
+            app.MapFallback(context =>
+            {
+                var file = Path.Combine(options.DataFolder, "pages", context.Request.Path.Value.Trim('/') + ".html");
+                context.Response.StatusCode = File.Exists(file) ? 200 : 404;
+                context.Response.ContentType = "text/html";
+                return File.Exists(file) ? context.Response.SendFileAsync(file) : System.Threading.Tasks.Task.CompletedTask;
+            });
         }
 
         static partial void MapMedia(WebApplication app, HostOptions options);

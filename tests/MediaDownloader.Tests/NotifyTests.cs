@@ -10,6 +10,7 @@ using Mediadl.Logic.ApplicationInfo;
 using Mediadl.Logic.Clipboard;
 using Mediadl.Logic.Network;
 using Mediadl.Logic.Notify;
+using Mediadl.Logic.SearchPartners;
 using Mediadl.Logic.Updater.Builders;
 using Mediadl.Logic.Updater.Checkers;
 using Mediadl.Logic.Updater.Models;
@@ -138,6 +139,17 @@ namespace MediaDownloader.Tests
             Assert.Contains("\"ec\":\"error\"", line);
             Assert.Contains("\"ea\":\"Not found\"", line);
             Assert.Contains("\"an\":\"Media Downloader\"", line);
+        }
+
+        // Job 19: the search partners dialog opens the page the provider builds; it must be served.
+        [Fact]
+        public async Task SearchPartnersPageIsServed()
+        {
+            var url = new SearchPartnersProvider(new WebClientProvider(_host.CreateSettings())).BuildPluginUrl();
+
+            var page = await new System.Net.Http.HttpClient().GetStringAsync(url);
+
+            Assert.Contains("Search partners", page);
         }
 
         private class AppVersion : IAppVersionProvider

@@ -241,7 +241,7 @@ namespace MediaDownloader.Tests
                 var repository = new MediaTaskRepository(new MediaContextFactory(new JsonStorageProvider(), new RepositoryPathBuilder(storeFolder)));
                 Downloads = new DownloadProvider(selector, settings.AppSettings.Download, repository, Parameters, new DownloadFileHelper());
                 Tasks = new MediaTaskProvider(repository, new MediaTaskDecoratorFactory(Messenger, Downloads), Downloads, Messenger, settings.AppSettings.Player,
-                    new ShellExecutor(), new DownloadFileHelper());
+                    new ShellExecutor(new WebClientProvider(settings)), new DownloadFileHelper());
             }
 
             public IMessenger Messenger { get; } = new Messenger();

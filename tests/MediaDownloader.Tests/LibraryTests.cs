@@ -7,6 +7,7 @@ using Mediadl.Cloud.GoogleDrive;
 using Mediadl.Common;
 using Mediadl.ID3Tags;
 using Mediadl.ID3Tags.Models;
+using Mediadl.ID3Tags.PreviewDownloader;
 using Mediadl.OperatingSystem.Registry;
 using Xunit;
 
@@ -80,6 +81,22 @@ namespace MediaDownloader.Tests
             using (var untagged = TagLib.File.Create(file))
                 Assert.Empty(untagged.Tag.Pictures);
             Assert.Equal("New Title", editor.GetTags(file).Title);
+        }
+
+        // The player's online cover: the preview image of a known item; an unknown one fails in the result.
+        [Fact]
+        public async Task PreviewIsDownloadedAndUnknownItemFails()
+        {
+            var downloader = new PreviewDownloader();
+
+            var preview = await downloader.TryGetStreamAsync(_host.BaseAddress + "media/youtube/803S1fziGiJ/preview");
+            Assert.False(preview.IsFaulted);
+            var head = new byte[4];
+            preview.Value.ReadExactly(head);
+            var signature = BitConverter.ToString(head);
+            Assert.True(signature == "89-50-4E-47" || signature.StartsWith("FF-D8-FF"), signature); // PNG or JPEG
+
+            Assert.True((await downloader.TryGetStreamAsync(_host.BaseAddress + "media/youtube/unknown0000/preview")).IsFaulted);
         }
 
         // The player and the tag editor skip a file whose tags cannot be read: it must come as NotSupportedException.

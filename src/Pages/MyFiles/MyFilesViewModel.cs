@@ -146,15 +146,16 @@ namespace MediaDownloader.Pages.MyFiles
         }
 
         /// <summary>
-        /// Inside a playlist or collection (a parent id) its finished tracks; otherwise the finished tracks
-        /// of every task, or the playlists, or the collections.
+        /// Inside a playlist or collection (a parent id) its finished tracks; otherwise all finished tracks,
+        /// or the playlists, or the collections.
         /// </summary>
         private IEnumerable<MediaTaskDecoratorBase> ApplyFilter(IReadOnlyCollection<MediaTaskDecoratorBase> tasks)
         {
             if (_filterData.ParentId != 0)
                 return tasks.Where(w => w.Id == _filterData.ParentId && w.Children != null).SelectMany(w => w.Children).Where(w => w.CanPlay());
 
-            var tracks = tasks.SelectMany(w => w.Children ?? new[] { w }).Where(w => w.CanPlay());
+            // The provider's list is flat: it holds the containers' tracks too.
+            var tracks = tasks.Where(w => w.Children == null && w.CanPlay());
             switch (_filterData.FilterMode)
             {
                 case FilesFilterMode.Video:

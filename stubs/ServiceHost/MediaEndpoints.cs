@@ -1,5 +1,5 @@
 // Stands in for the media hosts (YouTube, Vimeo, Dailymotion, SoundCloud, Instagram, Facebook, TikTok): search, playlists,
-// channels, media info, media files and previews, all computed from the media folder (--media). Ids: /work/notes/P2-ids.md.
+// channels, media info, media files and previews, all computed from the media folder (--media); README.md, "ServiceHost", tells the ids.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -318,6 +318,9 @@ namespace MediaDownloader.Dialogs.ConvertDialog
                     // A direct recount after filling, so the summary does not wait for the
                     // debounce.
                     UpdateSelectionInfo();
+                    // The tracks came without user input, so Convert's CanExecute is asked again
+                    // once the queued adds have run (CommandManager requeries only on input).
+                    TypedView.Dispatcher.BeginInvoke(new Action(CommandManager.InvalidateRequerySuggested));
                 }
             }
             catch (Exception e)

@@ -18,15 +18,18 @@ namespace Mediadl.Framework.Wpf.Utilities
 
         public static void TryExecute(string mutexName, Action action)
         {
+            // The mutex is per session (Local\), pipes are machine-wide: a pipe of another user's
+            // session would refuse this one's listener and end the process.
+            var pipeName = mutexName + "." + System.Diagnostics.Process.GetCurrentProcess().SessionId;
             using (var mutex = new Mutex(true, mutexName, out var isFirst))
             {
                 if (!isFirst)
                 {
-                    SendArguments(mutexName);
+                    SendArguments(pipeName);
                     return;
                 }
 
-                var listener = new Thread(() => Listen(mutexName)) { IsBackground = true };
+                var listener = new Thread(() => Listen(pipeName)) { IsBackground = true };
                 listener.Start();
                 try
                 {

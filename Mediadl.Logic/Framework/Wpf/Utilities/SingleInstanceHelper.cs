@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows;
 
@@ -49,6 +50,9 @@ namespace Mediadl.Framework.Wpf.Utilities
                 using (var client = new NamedPipeClientStream(".", pipeName, PipeDirection.Out))
                 {
                     client.Connect(ConnectTimeoutMilliseconds);
+                    // Windows lets only the foreground process (this launch) bring a window to the
+                    // front; without this the first instance's Activate just flashes its taskbar button.
+                    NativeMethods.AllowSetForegroundWindow(-1);
                     using (var writer = new StreamWriter(client))
                     {
                         var args = Environment.GetCommandLineArgs();
@@ -90,5 +94,12 @@ namespace Mediadl.Framework.Wpf.Utilities
                     app.Dispatcher.BeginInvoke(new Action(() => app.SignalExternalCommandLineArgs(args)));
             }
         }
+    }
+
+    internal static class NativeMethods
+    {
+        // ASFW_ANY (-1): any process may take the foreground. P/Invoke cannot live in a generic class.
+        [DllImport("user32.dll")]
+        internal static extern bool AllowSetForegroundWindow(int processId);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
@@ -6,7 +5,6 @@ using System.Windows.Input;
 using GalaSoft.MvvmLight.CommandWpf;
 using GalaSoft.MvvmLight.Messaging;
 using Mediadl.Logic.Navigation;
-using Mediadl.Logic.Notify;
 using Mediadl.Logic.Shutdown;
 using Mediadl.Logic.ViewModels;
 using Mediadl.Settings;
@@ -27,8 +25,7 @@ namespace MediaDownloader.MainWindow
     /// The main window's view model. Its frame shows the pages through the navigation service,
     /// starting with the download page; the menu opens the others, the player panel sits below.
     /// A checkout started from the window locks it until the unlock message. Closing the window
-    /// hides it to the tray with the work-in-background balloon, or ends the program when
-    /// MinimizeToTrayOnClose is off.
+    /// hides it to the tray, or ends the program when MinimizeToTrayOnClose is off.
     /// </summary>
     public class MainViewModel : FlvtoViewModel<MainWindow>
     {
@@ -40,7 +37,7 @@ namespace MediaDownloader.MainWindow
         private ICommand _cancelSubscribeCommand;
 
         public MainViewModel(INavigationServiceEx navigationService, VideoInfoControlViewModel videoInfoControlViewModel,
-            IMessenger messenger, ICommonSettings commonSettings, IShutdownProvider shutdownProvider, INotifyService notifyService)
+            IMessenger messenger, ICommonSettings commonSettings, IShutdownProvider shutdownProvider)
         {
             _navigationService = navigationService;
             VideoInfoControlViewModel = videoInfoControlViewModel;
@@ -65,8 +62,6 @@ namespace MediaDownloader.MainWindow
 
                 e.Cancel = true;
                 TypedView.Hide();
-                // Queued: the app's own shutdown ends the dispatcher before it runs, so Exit shows nothing.
-                TypedView.Dispatcher.BeginInvoke(new Action(notifyService.TrayNotifyPopup));
             };
             TypedView._frame.Navigated += (s, e) => RaisePropertyChanged(nameof(SubHeader));
             navigationService.Initialize(TypedView._frame);

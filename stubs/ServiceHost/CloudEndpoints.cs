@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 
 namespace ServiceHost
 {
@@ -48,6 +49,8 @@ namespace ServiceHost
             {
                 if (!CloudDrives.Contains(drive) || !IsSignedIn(drive, request))
                     return Results.Unauthorized();
+                // A media file may pass the server's default request limit (30 MB), which a drive has not.
+                request.HttpContext.Features.Get<IHttpMaxRequestBodySizeFeature>().MaxRequestBodySize = null;
                 var directory = Path.Combine(options.StorageFolder, "clouds", drive, Path.GetFileName(folder));
                 Directory.CreateDirectory(directory);
                 var path = Path.Combine(directory, Path.GetFileName(name));

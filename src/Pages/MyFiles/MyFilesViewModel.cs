@@ -224,7 +224,11 @@ namespace MediaDownloader.Pages.MyFiles
         private void OnEditTags()
         {
             if (SelectedItems.OfType<MediaTaskSingleDecorator>().FirstOrDefault() is MediaTaskSingleDecorator track)
+            {
+                // The player holds its file open, and the tags are written only to a file no one holds.
+                _messenger.Send(new RequestStopPlaybackMediaTaskMessage(track));
                 _viewService.OpenDialog(_id3TagEditorFactory.Create(track));
+            }
         }
 
         private void OnMoveToCollection()

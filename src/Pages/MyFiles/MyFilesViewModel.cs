@@ -13,6 +13,7 @@ using Mediadl.Framework;
 using Mediadl.Framework.Collections;
 using Mediadl.Framework.Wpf.Dialogs;
 using Mediadl.Logic.Dispatcher;
+using Mediadl.Logic.Download;
 using Mediadl.Logic.Exceptions;
 using Mediadl.Logic.Messages;
 using Mediadl.Logic.Navigation;
@@ -93,7 +94,7 @@ namespace MediaDownloader.Pages.MyFiles
         public MyFilesViewModel(IMediaTaskProvider mediaTaskProvider, IDispatcherHelper dispatcherHelper, IViewService viewService,
             IExceptionHandler exceptionHandler, INavigationServiceEx navigationService, IMessenger messenger,
             ICloudStorageClientsFactory cloudStorageClientsFactory, ID3TagEditorViewModel.IFactory id3TagEditorFactory,
-            CollectionViewModel.IFactory collectionFactory)
+            CollectionViewModel.IFactory collectionFactory, IDownloadProvider downloadProvider)
         {
             _mediaTaskProvider = mediaTaskProvider;
             _dispatcherHelper = dispatcherHelper;
@@ -113,6 +114,8 @@ namespace MediaDownloader.Pages.MyFiles
             TypedView._filesList.MouseDoubleClick += (s, e) => Open((e.OriginalSource as FrameworkElement)?.DataContext as MediaTaskDecoratorBase);
 
             _mediaTaskProvider.MediaTaskListChanged += (s, e) => Task.Run(LoadTasksAsync);
+            // A finished download joins the library; the queue changes when a download ends.
+            downloadProvider.DownloadQueueChanged += (s, e) => Task.Run(LoadTasksAsync);
         }
 
         private IReadOnlyCollection<MediaTaskDecoratorBase> SelectedItems => TypedView._filesList.SelectedItems.OfType<MediaTaskDecoratorBase>().ToArray();

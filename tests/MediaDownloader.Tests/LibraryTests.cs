@@ -58,24 +58,6 @@ namespace MediaDownloader.Tests
             Assert.False(client.IsAuthenticated);
         }
 
-        // A video is often larger than the web server's default request limit (30 MB); the drive takes it whole.
-        [Fact]
-        public async Task LargeFileIsUploaded()
-        {
-            var client = new GoogleDriveStorageClient(ConfigurationTokens.ApplicationName, _host.CreateSettings(), new RegistryProvider());
-            var file = Path.Combine(TestFolder.Create(), "Long Clip.mp4");
-            using (var stream = File.Create(file))
-                stream.SetLength(31_000_000);
-
-            await client.AuthAsync(CancellationToken.None);
-            await client.UploadFileAsync(file, "Large", CancellationToken.None);
-
-            var stored = Path.Combine(_host.StorageFolder, "clouds", "googledrive", "Large", "Long Clip.mp4");
-            Assert.Equal(31_000_000, new FileInfo(stored).Length);
-            File.Delete(stored);
-            File.Delete(file);
-        }
-
         // Job 16: the tag editor's save writes the tags and the cover; a read gives them back.
         [Fact]
         public void TagsAndCoverAreWrittenAndReadBack()

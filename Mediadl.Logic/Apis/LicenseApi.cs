@@ -32,18 +32,18 @@ namespace Mediadl.Apis
     public class LicenseApi : ILicenseApi
     {
         private readonly IAppVersionProvider _appVersionProvider;
-        private readonly IAppSettingsProvider _appSettingsProvider;
+        private readonly IWebClientProvider _webClientProvider;
 
         public LicenseApi(IAppVersionProvider appVersionProvider, IAppSettingsProvider appSettingsProvider)
         {
             _appVersionProvider = appVersionProvider;
-            _appSettingsProvider = appSettingsProvider;
+            _webClientProvider = new WebClientProvider(appSettingsProvider);
         }
 
         public async Task<LicenseCheckResponse> CheckLicenseAsync(string licenseKey)
         {
             var path = $"license/check?key={Uri.EscapeDataString(licenseKey)}&version={_appVersionProvider.GetAppVersion()}";
-            var json = await new WebClientProvider(_appSettingsProvider).GetStringAsync(path).ConfigureAwait(false);
+            var json = await _webClientProvider.GetStringAsync(path).ConfigureAwait(false);
 
             return JsonConvert.DeserializeObject<LicenseCheckResponse>(json);
         }

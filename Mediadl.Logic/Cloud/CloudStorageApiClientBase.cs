@@ -6,6 +6,7 @@ using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
 using Mediadl.Cloud.Exceptions;
+using Mediadl.Logic.Network;
 using Mediadl.Settings;
 using Newtonsoft.Json.Linq;
 
@@ -21,12 +22,14 @@ namespace Mediadl.Cloud
         private readonly string _drive;
         private readonly string _defaultFolder;
         private readonly IAppSettingsProvider _appSettingsProvider;
+        private readonly IWebClientProvider _webClientProvider;
 
         protected CloudStorageApiClientBase(string drive, string defaultFolder, IAppSettingsProvider appSettingsProvider)
         {
             _drive = drive;
             _defaultFolder = defaultFolder;
             _appSettingsProvider = appSettingsProvider;
+            _webClientProvider = new WebClientProvider(appSettingsProvider);
         }
 
         private string Token => _appSettingsProvider.AppSettings.Cloud.Tokens.TryGetValue(_drive, out var token) ? token : null;
@@ -83,8 +86,7 @@ namespace Mediadl.Cloud
             return HttpClient.SendAsync(request, cancellationToken);
         }
 
-        private Uri GetUri(string path) =>
-            new Uri(new Uri(_appSettingsProvider.AppSettings.Common.ServiceBaseAddress), $"clouds/{_drive}/{path}");
+        private Uri GetUri(string path) => _webClientProvider.GetServiceUri($"clouds/{_drive}/{path}");
 
         private void SaveToken(string token)
         {

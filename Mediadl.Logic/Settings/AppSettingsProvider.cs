@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Mediadl.Common;
+using Mediadl.JsonStorage;
 using Mediadl.Settings.Exceptions;
 using Newtonsoft.Json;
 
@@ -43,11 +44,8 @@ namespace Mediadl.Settings
             {
                 try
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(_filePath)));
                     // Written beside the file first, so a failed write never leaves half a file.
-                    var tempPath = _filePath + ".tmp";
-                    File.WriteAllText(tempPath, JsonConvert.SerializeObject(AppSettings, Formatting.Indented));
-                    File.Move(tempPath, _filePath, true);
+                    new JsonStorageProvider().Save(_filePath, AppSettings);
                 }
                 catch (Exception exception) when (exception is IOException || exception is UnauthorizedAccessException)
                 {

@@ -1,4 +1,5 @@
 using System;
+using Mediadl.Logic.Network;
 using Mediadl.Settings;
 
 namespace Mediadl.InApps.Paddle.Checkout
@@ -22,8 +23,7 @@ namespace Mediadl.InApps.Paddle.Checkout
 
         public string Build(string productId, string coupon)
         {
-            var baseAddress = new Uri(_appSettingsProvider.AppSettings.Common.ServiceBaseAddress);
-            var url = new Uri(baseAddress, $"checkout/{Uri.EscapeDataString(productId)}").ToString();
+            var url = new WebClientProvider(_appSettingsProvider).GetServiceUri($"checkout/{Uri.EscapeDataString(productId)}").ToString();
 
             return string.IsNullOrWhiteSpace(coupon) ? url : $"{url}?coupon={Uri.EscapeDataString(coupon)}";
         }

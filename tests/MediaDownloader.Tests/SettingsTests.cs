@@ -158,17 +158,25 @@ namespace MediaDownloader.Tests
             Assert.Equal(expected, new AppSettingsProvider(path).AppSettings.Common.Locale.Name);
         }
 
+        // The program's own translator, with the Russian satellite assembly that the build puts beside it.
         [Fact]
         public void SwitchedCultureIsTranslatedButNotSaved()
         {
             var settings = new AppSettingsProvider(NewSettingsPath());
-            var translation = new FakeTranslation("en", "de");
-            var service = new LocalizationService(settings, translation, translation, new CurrentUICultureProvider());
+            var translation = new TranslationService();
+            var service = new LocalizationService(settings, translation, new FakeTranslation(), new CurrentUICultureProvider());
+            try
+            {
+                service.TrySetCulture(CultureInfo.GetCultureInfo("ru-RU"));
 
-            service.TrySetCulture(CultureInfo.GetCultureInfo("de-CH"));
-
-            Assert.Equal("de", translation.Culture.Name);
-            Assert.Null(settings.AppSettings.Common.Locale);
+                Assert.Equal("ru", translation.GetCulture().Name);
+                Assert.Equal("Настройки", translation.Translate("Settings"));
+                Assert.Null(settings.AppSettings.Common.Locale);
+            }
+            finally
+            {
+                translation.SetCulture(CultureInfo.GetCultureInfo("en"));
+            }
         }
 
         [Theory]

@@ -1,11 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using Mediadl.Framework.Logging;
 using Mediadl.Logic.Analytics;
 using Mediadl.Logic.Exceptions.Models;
 using Mediadl.Logic.Notify;
 using Mediadl.Logic.UrlChecker;
 using MediaDownloader.Dialogs.ErrorDialog.Logic;
+using MediaDownloader.Localization;
 using Xunit;
 
 namespace MediaDownloader.Tests
@@ -43,6 +48,24 @@ namespace MediaDownloader.Tests
 
             Assert.Equal(trayMessage ? new[] { "Failed" } : new string[0], _notify.Messages);
             Assert.Equal(trackedAsFatal == null ? new bool?[0] : new[] { trackedAsFatal }, _tracker.Fatal);
+        }
+
+        // WPF's x:Static finds public static members only: a text a view names that is not one ends the
+        // view's InitializeComponent, and the tray icon's ends the program at start.
+        [Fact]
+        public void EveryTextTheViewsNameIsPublic()
+        {
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "MediaDownloader.sln")))
+                root = Path.GetDirectoryName(root);
+            var names = Directory.EnumerateFiles(Path.Combine(root, "src"), "*.xaml", SearchOption.AllDirectories)
+                .SelectMany(file => Regex.Matches(File.ReadAllText(file), @"x:Static \w+:Resources\.(\w+)"))
+                .Select(match => match.Groups[1].Value).Distinct().ToList();
+
+            var resources = typeof(TranslationService).Assembly.GetType("MediaDownloader.Properties.Resources");
+
+            Assert.NotEmpty(names);
+            Assert.All(names, name => Assert.NotNull(resources.GetProperty(name, BindingFlags.Public | BindingFlags.Static)));
         }
 
         private class Notify : INotifyService

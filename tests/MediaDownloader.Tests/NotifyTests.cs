@@ -17,6 +17,7 @@ using Mediadl.Logic.Updater.Models;
 using Mediadl.Logic.UrlChecker;
 using Mediadl.MediaSources.Enums;
 using Mediadl.OperatingSystem.Registry;
+using Mediadl.Settings.Enums;
 using MediaDownloader.Localization;
 using Xunit;
 
@@ -102,13 +103,30 @@ namespace MediaDownloader.Tests
         public async Task UpdateCheckServiceFindsTheNewerCriticalVersion()
         {
             var found = new TaskCompletionSource<UpdateEventArgs>();
-            using (var service = new UpdateCheckService(TimeSpan.FromHours(6), CreateUpdateChecker("0.9.0.0")))
+            using (var service = new UpdateCheckService(TimeSpan.FromHours(6), CreateUpdateChecker("0.9.0.0"), _host.CreateSettings()))
             {
                 service.UpdateFound += (s, e) => found.TrySetResult(e);
                 var update = await found.Task.WaitAsync(TimeSpan.FromSeconds(10));
 
                 Assert.True(update.IsCritical);
                 Assert.Equal(new Version(1, 0, 0, 0), update.UpdateInfo.Version);
+            }
+        }
+
+        [Fact]
+        public async Task NoUpdateCheckWhileTheSavedModeIsNever()
+        {
+            var settings = _host.CreateSettings();
+            settings.AppSettings.Common.UpdateMode = UpdateModeEnum.Never;
+            var found = new TaskCompletionSource<UpdateEventArgs>();
+            using (var service = new UpdateCheckService(TimeSpan.FromMilliseconds(50), CreateUpdateChecker("0.9.0.0"), settings))
+            {
+                service.UpdateFound += (s, e) => found.TrySetResult(e);
+                await Task.Delay(500);
+                Assert.False(found.Task.IsCompleted);
+
+                settings.AppSettings.Common.UpdateMode = UpdateModeEnum.Manual;
+                await found.Task.WaitAsync(TimeSpan.FromSeconds(10));
             }
         }
 

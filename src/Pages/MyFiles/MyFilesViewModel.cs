@@ -237,8 +237,12 @@ namespace MediaDownloader.Pages.MyFiles
         private void OnMoveToCollection()
         {
             var items = SelectedItems;
-            if (items.Count > 0)
-                _viewService.OpenDialog(_collectionFactory.Create(items));
+            if (items.Count == 0)
+                return;
+            // A track the player holds open is locked, and the dialog skips it.
+            foreach (var track in items.OfType<MediaTaskSingleDecorator>())
+                _messenger.Send(new RequestStopPlaybackMediaTaskMessage(track));
+            _viewService.OpenDialog(_collectionFactory.Create(items));
         }
 
         private async Task UploadAsync(string cloud)

@@ -27,7 +27,7 @@ namespace Mediadl.Growth
         {
             var hash = SHA256.HashData(Encoding.UTF8.GetBytes($"{_clientIdProvider.GetClientId()}|{hypothesisId}"));
 
-            return new HypothesisCheckResult(hypothesisId, hash[0] % 2 == 0);
+            return new HypothesisCheckResult(hash[0] % 2 == 0);
         }
     }
 }

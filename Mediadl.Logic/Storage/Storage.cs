@@ -6,11 +6,13 @@ using Mediadl.Storage.Models;
 
 namespace Mediadl.Storage
 {
-    // What the store file holds: every task record and the last id given out.
+    /// <summary>
+    /// What the store file holds: every task record and the last id given out.
+    /// </summary>
     public class MediaContext
     {
         public long LastId { get; set; }
-        public List<MediaTask> Tasks { get; set; } = new();
+        public List<MediaTask> Tasks { get; set; } = new List<MediaTask>();
     }
 
     public interface IMediaContextFactory
@@ -36,17 +38,23 @@ namespace Mediadl.Storage
         public void Save(MediaContext context) => _jsonStorageProvider.Save(_repositoryPathBuilder.GetPath(), context);
     }
 
-    // The task records, kept in memory and written out whole after each change.
+    /// <summary>
+    /// The task records, kept in memory and written out whole after each change.
+    /// </summary>
     public interface IMediaTaskRepository
     {
         IReadOnlyList<MediaTask> GetAll();
 
-        // Gives each record a new id.
+        /// <summary>
+        /// Gives each record a new id.
+        /// </summary>
         void Add(IEnumerable<MediaTask> tasks);
 
         void Remove(IEnumerable<long> ids);
 
-        // Writes the records after a change to them.
+        /// <summary>
+        /// Writes the records after a change to them.
+        /// </summary>
         void Save();
     }
 

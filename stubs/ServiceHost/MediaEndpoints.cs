@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
@@ -69,7 +68,7 @@ namespace ServiceHost
                 var picture = file?.Tag.Pictures.FirstOrDefault();
                 return picture != null
                     ? Results.Bytes(picture.Data.Data, picture.MimeType)
-                    : Results.Bytes(MediaLibrary.Png(MediaLibrary.Hash(item.Path), 160, 90), "image/png");
+                    : Results.File(Path.Combine(options.DataFolder, "preview.png"), "image/png");
             });
             app.MapGet("media/{host}/{id}/file", (string host, string id, string format) =>
             {
@@ -197,39 +196,5 @@ namespace ServiceHost
             System.Convert.ToBase64String(Hash(key)).Replace('+', '-').Replace('/', '_')[..length];
 
         public static string Slug(string name) => Regex.Replace(name.ToLowerInvariant(), "[^a-z0-9]+", "-").Trim('-');
-
-        // A picture of one colour taken from the hash.
-        public static byte[] Png(byte[] colour, int width, int height)
-        {
-            var raw = new byte[(width * 3 + 1) * height];
-            for (var i = 0; i < raw.Length; i++)
-                raw[i] = i % (width * 3 + 1) == 0 ? (byte)0 : colour[(i % (width * 3 + 1) - 1) % 3];
-            var data = new MemoryStream();
-            using (var zlib = new ZLibStream(data, CompressionLevel.Optimal, true))
-                zlib.Write(raw);
-            var png = new MemoryStream();
-            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-            Chunk(png, "IHDR", BigEndian(width).Concat(BigEndian(height)).Concat(new byte[] { 8, 2, 0, 0, 0 }).ToArray());
-            Chunk(png, "IDAT", data.ToArray());
-            Chunk(png, "IEND", Array.Empty<byte>());
-            return png.ToArray();
-        }
-
-        private static void Chunk(Stream png, string type, byte[] data)
-        {
-            var body = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-            png.Write(BigEndian(data.Length));
-            png.Write(body);
-            var crc = ~0u;
-            foreach (var b in body)
-            {
-                crc ^= b;
-                for (var k = 0; k < 8; k++)
-                    crc = (crc >> 1) ^ (0xEDB88320u & (uint)-(int)(crc & 1));
-            }
-            png.Write(BigEndian((int)~crc));
-        }
-
-        private static byte[] BigEndian(int value) => new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
     }
 }

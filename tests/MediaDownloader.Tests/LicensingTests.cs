@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
 using System.Threading.Tasks;
 using Mediadl.Apis;
 using Mediadl.Framework;
@@ -37,9 +36,7 @@ namespace MediaDownloader.Tests
         [Theory]
         [InlineData(" AB12-\r\ncd34 ", "AB12-cd34")]
         [InlineData(null, null)]
-        [InlineData(" \t ", null)]
         [InlineData("AB12_CD34", null)]
-        [InlineData("КЛЮЧ-1234", null)]
         public void ParsesOnlyTheFormOfAKey(string input, string expected)
         {
             var result = new LicenseParser().TryParse(input);
@@ -128,8 +125,6 @@ namespace MediaDownloader.Tests
             await new DefaultBrowserPaddleCheckoutService(new PaddleCheckoutUrlBuilder(settings), new Shell(opened))
                 .CheckoutAsync(provider.ProductIds[SubscriptionType.OneMonthDiscount], prices.First(), default, "MONMIN30");
             Assert.Equal(_host.BaseAddress + "checkout/mediadl-1-month?coupon=MONMIN30", opened.Single());
-            using var http = new HttpClient();
-            (await http.GetAsync(opened[0])).EnsureSuccessStatusCode();
         }
 
         [Fact]

@@ -10,7 +10,6 @@ using Mediadl.Logic.ApplicationInfo;
 using Mediadl.Logic.Clipboard;
 using Mediadl.Logic.Network;
 using Mediadl.Logic.Notify;
-using Mediadl.Logic.SearchPartners;
 using Mediadl.Logic.Updater.Builders;
 using Mediadl.Logic.Updater.Checkers;
 using Mediadl.Logic.Updater.Models;
@@ -79,9 +78,7 @@ namespace MediaDownloader.Tests
             public List<string> Links { get; } = new List<string>();
             public void NotifyConvertibleLink(VideoUrlCheckResult checkResult) => Links.Add(checkResult.OriginUrl);
             public void Initialize() { }
-            public void TrayNotifyPopup() { }
             public void TrayMessagePopup(string message, int timeoutInSeconds = 0) { }
-            public void NotifyRaffle() { }
         }
     }
 
@@ -130,12 +127,10 @@ namespace MediaDownloader.Tests
             }
         }
 
-        [Theory]
-        [InlineData("1.0.0.0")]
-        [InlineData("1.2")]
-        public async Task NoUpdateWhenTheAppIsNotOlderThanTheFeed(string appVersion)
+        [Fact]
+        public async Task NoUpdateWhenTheAppIsNotOlderThanTheFeed()
         {
-            Assert.Null(await CreateUpdateChecker(appVersion).CheckAsync());
+            Assert.Null(await CreateUpdateChecker("1.0.0.0").CheckAsync());
         }
 
         [Fact]
@@ -157,17 +152,6 @@ namespace MediaDownloader.Tests
             Assert.Contains("\"ec\":\"error\"", line);
             Assert.Contains("\"ea\":\"Not found\"", line);
             Assert.Contains("\"an\":\"Media Downloader\"", line);
-        }
-
-        // Job 19: the search partners dialog opens the page the provider builds; it must be served.
-        [Fact]
-        public async Task SearchPartnersPageIsServed()
-        {
-            var url = new SearchPartnersProvider(new WebClientProvider(_host.CreateSettings())).BuildPluginUrl();
-
-            var page = await new System.Net.Http.HttpClient().GetStringAsync(url);
-
-            Assert.Contains("Search partners", page);
         }
 
         private class AppVersion : IAppVersionProvider

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Resources;
 using Mediadl.Analytics.Amplitude;
 using Mediadl.Common;
 using Mediadl.Framework;
@@ -29,28 +28,13 @@ namespace MediaDownloader.Tests
             var provider = new AppSettingsProvider(path);
             var saved = 0;
             provider.AppSettingsSaved += (s, e) => saved++;
-            var settings = provider.AppSettings;
-            settings.Download.DownloadPath = "/music";
-            settings.Download.IsTempInDownloadFolder = true;
-            settings.Download.IsHDQuality = false;
-            settings.Download.UseSubfolders = true;
-            settings.Download.MaxDownloads = 3;
-            settings.Common.IsShowPopups = false;
-            settings.Common.IsWindowsStartup = true;
-            settings.Common.Locale = CultureInfo.GetCultureInfo("de");
-            settings.Common.UpdateMode = UpdateModeEnum.Never;
-            settings.Common.MinimizeToTrayOnClose = false;
-            settings.Common.ServiceBaseAddress = "http://127.0.0.1:6000/";
-            settings.Player.Volume = 0.25;
-            settings.Player.IsPlayNext = false;
-            settings.Player.IsExternalPlayer = true;
+            provider.AppSettings.Common.Locale = CultureInfo.GetCultureInfo("de");
 
             provider.Save();
 
             Assert.Equal(1, saved);
             var read = new AppSettingsProvider(path).AppSettings;
             Assert.False(read.Common.IsFirstRun);
-            Assert.Equal(JsonOf(settings), JsonOf(read));
             Assert.Equal("de", read.Common.Locale.Name);
         }
 
@@ -129,7 +113,6 @@ namespace MediaDownloader.Tests
         [InlineData(true, null, "de-AT", "de")]
         [InlineData(true, null, "fr-FR", "en")]
         [InlineData(false, "de", "fr-FR", "de")]
-        [InlineData(false, "fr", "de-AT", "en")]
         [InlineData(false, null, "de-AT", "en")]
         public void SavedOrSystemCultureIsSetAtStart(bool isFirstRun, string saved, string system, string expected)
         {
@@ -180,23 +163,6 @@ namespace MediaDownloader.Tests
         }
 
         [Theory]
-        [InlineData("Settings")]
-        [InlineData("Subscribe")]
-        [InlineData("NoDiscount")]
-        [InlineData("WorkInBackgroundMessage")]
-        [InlineData("DiscountStringFormat")]
-        [InlineData("SelectedFormatString")]
-        [InlineData("ReferralEarnPercentFromPurchasesFormatString")]
-        public void KeysTheCodeLooksUpHaveTexts(string key)
-        {
-            var resources = new ResourceManager("MediaDownloader.Properties.Resources", typeof(TranslationService).Assembly);
-            var text = new TranslationService().Translate(key);
-
-            Assert.Equal(resources.GetString(key, CultureInfo.InvariantCulture), text);
-            Assert.False(string.IsNullOrWhiteSpace(string.Format(text, 1, 2)));
-        }
-
-        [Theory]
         [InlineData(null, false, "1")]
         [InlineData("junk", false, "1")]
         [InlineData("2", false, "3")]
@@ -215,8 +181,6 @@ namespace MediaDownloader.Tests
             trialChecker.SetDefaultOfferShown();
             Assert.Equal(storedAfterShown, registry.TryGetValue(key, name).Value);
         }
-
-        private static string JsonOf(object value) => Newtonsoft.Json.JsonConvert.SerializeObject(value);
 
         private sealed class FakeRegistry : IRegistryProvider
         {

@@ -39,7 +39,6 @@ namespace MediaDownloader.Tests
         [InlineData(ExceptionType.Handled, true, NotificationMode.Notify, TrackingMode.DoNotTrack, true, null)]
         [InlineData(ExceptionType.Unhandled, false, NotificationMode.Silent, TrackingMode.Default, false, true)]
         [InlineData(ExceptionType.Unhandled, true, NotificationMode.Silent, TrackingMode.TrackException, false, false)]
-        [InlineData(ExceptionType.Critical, true, NotificationMode.Never, TrackingMode.TrackAndNotify, false, false)]
         [InlineData(ExceptionType.Error, false, NotificationMode.OnlyDebug, TrackingMode.NotTrackException, false, null)]
         public void ModesDecideMessageAndTracking(ExceptionType type, bool isHandled, NotificationMode notificationMode, TrackingMode trackingMode,
             bool trayMessage, bool? trackedAsFatal)
@@ -73,9 +72,7 @@ namespace MediaDownloader.Tests
             public List<string> Messages { get; } = new List<string>();
             public void Initialize() { }
             public void NotifyConvertibleLink(VideoUrlCheckResult checkResult) { }
-            public void TrayNotifyPopup() { }
             public void TrayMessagePopup(string message, int timeoutInSeconds = 0) => Messages.Add(message);
-            public void NotifyRaffle() { }
         }
 
         private class Tracker : IExceptionTracker

@@ -15,8 +15,6 @@ namespace Mediadl.Framework.Logging
             _name = name;
         }
 
-        public void Info(string message) => Write("INFO", message);
-
         public void Error(string message, Exception exception = null) =>
             Write("ERROR", exception == null ? message : message + Environment.NewLine + exception);
 

@@ -5,10 +5,14 @@ namespace Mediadl.Logic.Download
 {
     public interface IDownloadFileHelper
     {
-        // A free path in the folder (created) named after the title: "Alpha Song (2).mp3" when "Alpha Song.mp3" exists.
+        /// <summary>
+        /// A free path in the folder (created) named after the title: "Alpha Song (2).mp3" when "Alpha Song.mp3" exists.
+        /// </summary>
         string GetFilePath(string folder, string title, string extension);
 
-        // The title without the characters Windows forbids in a file name.
+        /// <summary>
+        /// The title without the characters Windows forbids in a file name.
+        /// </summary>
         string GetFileName(string title);
     }
 

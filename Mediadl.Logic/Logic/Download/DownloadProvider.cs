@@ -16,14 +16,16 @@ using Mediadl.Storage.Models;
 
 namespace Mediadl.Logic.Download
 {
-    // Downloads the queued tracks into the download folder, at most MaxDownloads at once.
+    /// <summary>
+    /// Downloads the queued tracks into the download folder, at most MaxDownloads at once.
+    /// </summary>
     public class DownloadProvider : IDownloadProvider
     {
         private static readonly HttpClient HttpClient = new HttpClient();
 
         private readonly object _sync = new object();
-        private readonly List<MediaTaskDecoratorBase> _waiting = new();
-        private readonly Dictionary<MediaTaskDecoratorBase, CancellationTokenSource> _running = new();
+        private readonly List<MediaTaskDecoratorBase> _waiting = new List<MediaTaskDecoratorBase>();
+        private readonly Dictionary<MediaTaskDecoratorBase, CancellationTokenSource> _running = new Dictionary<MediaTaskDecoratorBase, CancellationTokenSource>();
         private readonly IVideoDownloadInfoSelector _videoDownloadInfoSelector;
         private readonly IDownloadSettings _downloadSettings;
         private readonly IMediaTaskRepository _mediaTaskRepository;
@@ -150,7 +152,9 @@ namespace Mediadl.Logic.Download
 
         private void RaiseQueueChanged() => DownloadQueueChanged?.Invoke(this, new DownloadQueueChangedEventArgs(GetTotalDownloadsCount()));
 
-        // A collection's folder for its tracks; a playlist's subfolder when the settings ask for one.
+        /// <summary>
+        /// A collection's folder for its tracks; a playlist's subfolder when the settings ask for one.
+        /// </summary>
         private string GetFolder(MediaTaskDecoratorBase task)
         {
             var parent = task.Parent;

@@ -11,13 +11,19 @@ namespace Mediadl.Logic.Download
     {
         event EventHandler<DownloadQueueChangedEventArgs> DownloadQueueChanged;
 
-        // Tasks waiting or downloading.
+        /// <summary>
+        /// Tasks waiting or downloading.
+        /// </summary>
         int GetTotalDownloadsCount();
 
-        // Queues a track; it goes on from its partial file unless restart is set.
+        /// <summary>
+        /// Queues a track; it goes on from its partial file unless restart is set.
+        /// </summary>
         void Enqueue(MediaTaskDecoratorBase task, bool restart = false);
 
-        // Takes a track out of the queue, stops its download and drops its partial file.
+        /// <summary>
+        /// Takes a track out of the queue, stops its download and drops its partial file.
+        /// </summary>
         void Cancel(MediaTaskDecoratorBase task);
     }
 }

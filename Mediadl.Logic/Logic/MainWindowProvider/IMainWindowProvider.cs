@@ -8,9 +8,5 @@ namespace Mediadl.Logic.MainWindowProvider
         /// The main window; the first read creates and shows it.
         /// </summary>
         Window MainWindow { get; }
-
-        void HideWindow();
-
-        void ShowWindow();
     }
 }

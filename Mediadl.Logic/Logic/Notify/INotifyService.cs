@@ -9,10 +9,6 @@ namespace Mediadl.Logic.Notify
 
         void NotifyConvertibleLink(VideoUrlCheckResult checkResult);
 
-        void TrayNotifyPopup();
-
         void TrayMessagePopup(string message, int timeoutInSeconds = 0);
-
-        void NotifyRaffle();
     }
 }

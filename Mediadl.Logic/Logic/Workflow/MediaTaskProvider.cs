@@ -21,12 +21,14 @@ using Mediadl.Storage.Models;
 
 namespace Mediadl.Logic.Workflow
 {
-    // Every task (tracks, playlists, collections) in one flat list; a playlist's or collection's
-    // Children are the same objects as its tracks in the list.
+    /// <summary>
+    /// Every task (tracks, playlists, collections) in one flat list; a playlist's or collection's
+    /// Children are the same objects as its tracks in the list.
+    /// </summary>
     public class MediaTaskProvider : IMediaTaskProvider
     {
         private readonly object _sync = new object();
-        private readonly List<MediaTaskDecoratorBase> _tasks = new();
+        private readonly List<MediaTaskDecoratorBase> _tasks = new List<MediaTaskDecoratorBase>();
         private readonly IMediaTaskRepository _mediaTaskRepository;
         private readonly IMediaTaskDecoratorFactory _mediaTaskDecoratorFactory;
         private readonly IDownloadProvider _downloadProvider;
@@ -71,7 +73,9 @@ namespace Mediadl.Logic.Workflow
         public async Task<MediaTaskDecoratorBase> GetTaskByMediaId(string mediaId, ConversionFormat format, bool isHd) =>
             (await GetTasksAsync()).FirstOrDefault(w => IsSame(w.MediaTask, mediaId, format, isHd));
 
-        // Stores a track, or a playlist with its tracks, and queues the tracks.
+        /// <summary>
+        /// Stores a track, or a playlist with its tracks, and queues the tracks.
+        /// </summary>
         public Task AddAsync(MediaSourceInfo info, ConversionFormat format, bool isHd)
         {
             var isPlaylist = info.Type == MediaSourceType.Playlist;
@@ -154,8 +158,10 @@ namespace Mediadl.Logic.Workflow
 
         private void RaiseListChanged() => MediaTaskListChanged?.Invoke(this, EventArgs.Empty);
 
-        // Removes the tasks (a playlist or collection with its tracks), stops their downloads and
-        // playback. The downloaded files stay.
+        /// <summary>
+        /// Removes the tasks (a playlist or collection with its tracks), stops their downloads and
+        /// playback. The downloaded files stay.
+        /// </summary>
         private void OnRequestDelete(RequestDeleteMediaTasksMessage message)
         {
             var removed = message.MediaTasks.Where(w => w != null)
@@ -180,8 +186,10 @@ namespace Mediadl.Logic.Workflow
             RaiseListChanged();
         }
 
-        // Plays the next (or previous) playable track of the current one's playlist, or of the
-        // tracks in none, newest first as the downloads list shows them.
+        /// <summary>
+        /// Plays the next (or previous) playable track of the current one's playlist, or of the
+        /// tracks in none, newest first as the downloads list shows them.
+        /// </summary>
         private void PlaySibling(MediaTaskDecoratorBase current, int step)
         {
             MediaTaskDecoratorBase[] tracks;
@@ -195,7 +203,9 @@ namespace Mediadl.Logic.Workflow
                 _messenger.Send(new RequestPlayMediaTaskMessage(tracks[index]));
         }
 
-        // With an external player set, the player panel ignores the request; the system's player opens the file.
+        /// <summary>
+        /// With an external player set, the player panel ignores the request; the system's player opens the file.
+        /// </summary>
         private void OnRequestPlay(RequestPlayMediaTaskMessage message)
         {
             if (_playerSettings.IsExternalPlayer && message.MediaTask?.CanPlay() == true)

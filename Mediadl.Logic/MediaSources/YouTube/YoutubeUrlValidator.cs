@@ -16,13 +16,10 @@ namespace Mediadl.MediaSources.YouTube
         private const string PlaylistIdPattern = HostPattern + @"/[^?#]*\?(?:[^#]*&)?list=(?<id>[\w-]+)";
         private const string SearchPattern = @"youtube\.com/results/?\?(?:[^#]*&)?(?:search_query|q)=(?<id>[^&#]*)";
 
-        private static readonly Regex VideoRegex = MediaSourceBase.CreateRegex(VideoPattern);
         private static readonly Regex PlaylistIdRegex = MediaSourceBase.CreateRegex(PlaylistIdPattern);
         private static readonly Regex ChannelRegex = MediaSourceBase.CreateRegex(ChannelPattern);
         private static readonly Regex UserRegex = MediaSourceBase.CreateRegex(UserPattern);
         private static readonly Regex SearchRegex = MediaSourceBase.CreateRegex(SearchPattern);
-
-        public static string GetVideoIdFromUrl(string url) => GetId(VideoRegex, url);
 
         public static string GetPlaylistIdFromUrl(string url) => GetId(PlaylistIdRegex, url);
 

@@ -13,7 +13,9 @@ namespace Mediadl.Storage.Builders
     {
         private readonly string _folder;
 
-        // The store lies beside the settings file unless another folder is given.
+        /// <summary>
+        /// The store lies beside the settings file unless another folder is given.
+        /// </summary>
         public RepositoryPathBuilder(string folder = null)
         {
             _folder = folder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ConfigurationTokens.ApplicationName);

@@ -10,9 +10,13 @@ namespace Mediadl.Storage.Models
     public class MediaTask
     {
         public long Id { get; set; }
-        // The playlist or collection holding this task; 0 for none.
+        /// <summary>
+        /// The playlist or collection holding this task; 0 for none.
+        /// </summary>
         public long ParentId { get; set; }
-        // The host's id of the media and the link it is fetched from.
+        /// <summary>
+        /// The host's id of the media and the link it is fetched from.
+        /// </summary>
         public string MediaId { get; set; }
         public string Url { get; set; }
         public MediaTaskType Type { get; set; }

@@ -7,13 +7,10 @@ namespace Mediadl.Growth.Hypotheses.Abstract
     {
         private readonly bool _isTestGroup;
 
-        public HypothesisCheckResult(string hypothesisId, bool isTestGroup)
+        public HypothesisCheckResult(bool isTestGroup)
         {
-            HypothesisId = hypothesisId;
             _isTestGroup = isTestGroup;
         }
-
-        public string HypothesisId { get; }
 
         public bool IsTestGroup() => _isTestGroup;
     }

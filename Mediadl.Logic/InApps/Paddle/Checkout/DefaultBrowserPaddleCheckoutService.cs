@@ -4,15 +4,13 @@ using Mediadl.Logic.Executor;
 
 namespace Mediadl.InApps.Paddle.Checkout
 {
-    using Mediadl.InApps.Paddle.Models;
-
     public interface IPaddleCheckoutService
     {
         /// <summary>
         /// Starts the purchase of the product. The licence itself comes only from the licence
         /// server, once the key it issues is entered.
         /// </summary>
-        Task CheckoutAsync(string productId, SubscriptionPrice subscriptionPrice, CancellationToken cancellationToken, string coupon);
+        Task CheckoutAsync(string productId, Models.SubscriptionPrice subscriptionPrice, CancellationToken cancellationToken, string coupon);
     }
 
     /// <summary>
@@ -29,7 +27,7 @@ namespace Mediadl.InApps.Paddle.Checkout
             _shellExecutor = shellExecutor;
         }
 
-        public Task CheckoutAsync(string productId, SubscriptionPrice subscriptionPrice, CancellationToken cancellationToken, string coupon)
+        public Task CheckoutAsync(string productId, Models.SubscriptionPrice subscriptionPrice, CancellationToken cancellationToken, string coupon)
         {
             cancellationToken.ThrowIfCancellationRequested();
 

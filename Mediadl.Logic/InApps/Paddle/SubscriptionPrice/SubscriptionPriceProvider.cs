@@ -2,12 +2,10 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Mediadl.InApps.Paddle.Models.Enums;
 
 namespace Mediadl.InApps.Paddle.SubscriptionPrice
 {
-    using Mediadl.InApps.Paddle.Models;
-    using Mediadl.InApps.Paddle.Models.Enums;
-
     public interface ISubscriptionPriceProvider
     {
         /// <summary>
@@ -18,7 +16,7 @@ namespace Mediadl.InApps.Paddle.SubscriptionPrice
         /// <summary>
         /// Prices of the requested plans that the billing service knows.
         /// </summary>
-        Task<IReadOnlyCollection<SubscriptionPrice>> GetSubscriptionPriceAsync(IReadOnlyCollection<SubscriptionType> subscriptionTypes);
+        Task<IReadOnlyCollection<Models.SubscriptionPrice>> GetSubscriptionPriceAsync(IReadOnlyCollection<SubscriptionType> subscriptionTypes);
     }
 
     /// <summary>
@@ -27,7 +25,7 @@ namespace Mediadl.InApps.Paddle.SubscriptionPrice
     public class SubscriptionPriceProvider : ISubscriptionPriceProvider
     {
         private readonly ISubscriptionPriceService _subscriptionPriceService;
-        private readonly ConcurrentDictionary<SubscriptionType, SubscriptionPrice> _prices = new ConcurrentDictionary<SubscriptionType, SubscriptionPrice>();
+        private readonly ConcurrentDictionary<SubscriptionType, Models.SubscriptionPrice> _prices = new ConcurrentDictionary<SubscriptionType, Models.SubscriptionPrice>();
 
         public SubscriptionPriceProvider(ISubscriptionPriceService subscriptionPriceService)
         {
@@ -43,7 +41,7 @@ namespace Mediadl.InApps.Paddle.SubscriptionPrice
             [SubscriptionType.OneMonthDiscount] = "mediadl-1-month"
         };
 
-        public async Task<IReadOnlyCollection<SubscriptionPrice>> GetSubscriptionPriceAsync(IReadOnlyCollection<SubscriptionType> subscriptionTypes)
+        public async Task<IReadOnlyCollection<Models.SubscriptionPrice>> GetSubscriptionPriceAsync(IReadOnlyCollection<SubscriptionType> subscriptionTypes)
         {
             var missing = subscriptionTypes.Where(t => ProductIds.ContainsKey(t) && !_prices.ContainsKey(t))
                 .ToDictionary(t => t, t => ProductIds[t]);

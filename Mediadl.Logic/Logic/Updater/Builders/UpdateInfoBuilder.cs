@@ -7,7 +7,7 @@ namespace Mediadl.Logic.Updater.Builders
     public interface IUpdateInfoBuilder
     {
         /// <summary>
-        /// Reads the update feed: &lt;update&gt;&lt;version&gt;1.2.3&lt;/version&gt;&lt;critical&gt;true&lt;/critical&gt;&lt;url&gt;...&lt;/url&gt;&lt;/update&gt;;
+        /// Reads the update feed: &lt;update&gt;&lt;version&gt;1.2.3&lt;/version&gt;&lt;critical&gt;true&lt;/critical&gt;&lt;/update&gt;;
         /// "critical" may be left out (false).
         /// </summary>
         UpdateInfo Build(string feed);
@@ -28,7 +28,7 @@ namespace Mediadl.Logic.Updater.Builders
         {
             var root = _xmlParser.Parse(feed).Root;
             var version = (string) root?.Element("version") ?? throw new InvalidDataException("The update feed has no version.");
-            return new UpdateInfo(_versionInfoBuilder.Build(version), (bool?) root.Element("critical") ?? false, (string) root.Element("url"));
+            return new UpdateInfo(_versionInfoBuilder.Build(version), (bool?) root.Element("critical") ?? false);
         }
     }
 }

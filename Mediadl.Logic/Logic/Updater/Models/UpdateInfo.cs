@@ -5,18 +5,14 @@ namespace Mediadl.Logic.Updater.Models
     /// <summary>The latest version that the update feed offers.</summary>
     public class UpdateInfo
     {
-        public UpdateInfo(Version version, bool isCritical, string url)
+        public UpdateInfo(Version version, bool isCritical)
         {
             Version = version;
             IsCritical = isCritical;
-            Url = url;
         }
 
         public Version Version { get; }
 
         public bool IsCritical { get; }
-
-        /// <summary>Where the installer of this version is downloaded from.</summary>
-        public string Url { get; }
     }
 }

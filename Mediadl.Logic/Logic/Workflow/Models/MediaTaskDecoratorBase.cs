@@ -50,14 +50,18 @@ namespace Mediadl.Logic.Workflow.Models
 
         public bool CanRetry() => Status == MediaTaskStatus.Failed;
 
-        // Goes on from where the download stopped; a playlist resumes its paused tracks.
+        /// <summary>
+        /// Goes on from where the download stopped; a playlist resumes its paused tracks.
+        /// </summary>
         public void Resume()
         {
             if (CanResume())
                 Start(MediaTaskStatus.Paused, false);
         }
 
-        // Downloads anew; a playlist retries its failed tracks.
+        /// <summary>
+        /// Downloads anew; a playlist retries its failed tracks.
+        /// </summary>
         public void Retry()
         {
             if (CanRetry())
@@ -72,7 +76,9 @@ namespace Mediadl.Logic.Workflow.Models
                 _downloadProvider.Enqueue(this, restart);
         }
 
-        // Changes the record and tells the bound views that every property may have changed.
+        /// <summary>
+        /// Changes the record and tells the bound views that every property may have changed.
+        /// </summary>
         internal void Update(Action<MediaTask> change)
         {
             change(MediaTask);

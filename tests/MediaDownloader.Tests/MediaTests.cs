@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Mediadl.Convert.Models;
-using Mediadl.Framework;
 using Mediadl.Logic.Network;
 using Mediadl.Logic.UrlChecker;
 using Mediadl.MediaSources;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using Mediadl.Common;
 
 namespace Mediadl.MediaSources.HttpProvider
 {
@@ -14,7 +15,7 @@ namespace Mediadl.MediaSources.HttpProvider
         private const string HttpOnlyPrefix = "#HttpOnly_";
         private readonly object _lock = new object();
         private readonly string _filePath =
-            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "MediaDownloader", "cookies.txt");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), ConfigurationTokens.ApplicationName, "cookies.txt");
         private List<Cookie> _cookies;
 
         public void AddCookies(string fileContents)

@@ -3,6 +3,7 @@ using System.Windows.Controls;
 using Grace.DependencyInjection;
 using Mediadl;
 using Mediadl.Framework;
+using Mediadl.Framework.Logging;
 using Mediadl.Framework.Wpf;
 using Mediadl.Framework.Wpf.Utilities;
 using Mediadl.Logic;
@@ -29,7 +30,7 @@ namespace MediaDownloader
         [STAThread]
         private static void Main(string[] args)
         {
-            // Any startup failure ends the process quietly, with no dialog or log.
+            // A failure of the app is logged; any other startup failure ends the process quietly.
             try
             {
                 // The construction and display of the first tooltip is very slow at first time,
@@ -53,9 +54,11 @@ namespace MediaDownloader
                         Locator.Current.Locate<App>()
                             .Run();
                     }
-                    catch
+                    catch (Exception e)
                     {
-                        // suppress exception here.
+                        // Logged, and the process ends with a failure exit code.
+                        new ConsoleLogger(nameof(Program)).Error("The program failed", e);
+                        Environment.ExitCode = 1;
                     }
                 });
             }

@@ -1,5 +1,5 @@
 using System;
-using System.Collections.Generic;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -23,9 +23,10 @@ namespace MediaDownloader.ImageCache
         public static CacheMode AppCacheMode { get; set; }
         /// <summary>
         /// A key is present while a download is writing that file name. Readers then skip the
-        /// partial file and download it themselves.
+        /// partial file and download it themselves. Concurrent, because HitAsync continuations run
+        /// on pool threads.
         /// </summary>
-        private static readonly Dictionary<string, bool> IsWritingFile;
+        private static readonly ConcurrentDictionary<string, bool> IsWritingFile;
 
         private static readonly int RequestTimeout;
         private static readonly TimeSpan ImageStorageTime;
@@ -39,7 +40,7 @@ namespace MediaDownloader.ImageCache
 
         static FileCache()
         {
-            IsWritingFile = new Dictionary<string, bool>();
+            IsWritingFile = new ConcurrentDictionary<string, bool>();
             RequestTimeout = (int)TimeSpan.FromSeconds(5).TotalMilliseconds;
             ImageStorageTime = TimeSpan.FromDays(20);
             // This resolves to the roaming AppData folder, then the process name, then Cache.
@@ -127,9 +128,8 @@ namespace MediaDownloader.ImageCache
 
                 // Only the first concurrent download of a name writes the file. The others fill
                 // only their memory stream.
-                if (!IsWritingFile.ContainsKey(fileName))
+                if (IsWritingFile.TryAdd(fileName, true))
                 {
-                    IsWritingFile[fileName] = true;
                     fileStream = new FileStream(localFile, FileMode.Create, FileAccess.Write);
                 }
                 using (stream)
@@ -152,7 +152,8 @@ namespace MediaDownloader.ImageCache
                     {
                         await fileStream.FlushAsync().ConfigureAwait(false);
                         fileStream.Dispose();
-                        IsWritingFile.Remove(fileName);
+                        fileStream = null;
+                        IsWritingFile.TryRemove(fileName, out _);
                     }
                 }
                 // Rewinds so the caller reads from the start.
@@ -164,6 +165,17 @@ namespace MediaDownloader.ImageCache
                 // Only network errors become null. Other exceptions, such as I/O errors, reach the
                 // caller.
                 return null;
+            }
+            finally
+            {
+                // The file is still open only when reading or writing the body failed: the partial
+                // file is removed, so it is never served as a cached copy.
+                if (fileStream != null)
+                {
+                    ActionHelper.SafeCall(fileStream.Dispose);
+                    ActionHelper.SafeCall(() => File.Delete(localFile));
+                    IsWritingFile.TryRemove(fileName, out _);
+                }
             }
         }
     }

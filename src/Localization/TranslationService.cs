@@ -34,8 +34,8 @@ namespace MediaDownloader.Localization
 
         public string GetLanguage()
         {
-            // Falls back to "en" when no culture has been set on the translator.
-            return Translator.Culture?.TwoLetterISOLanguageName ?? "en";
+            // The effective culture, as GetCulture reports it; "en" when there is none.
+            return Translator.CurrentCulture?.TwoLetterISOLanguageName ?? "en";
         }
     }
 }

@@ -68,6 +68,7 @@ namespace MediaDownloader.Controls.PlayerControl
         private bool _isCloseButtonVisible = true;
         private bool _isFullScreen;
         private bool _isLoopEnabled;
+        private int _controlPointerMoves;
         private ICommand _closeCommand;
         private ICommand _mouseLeftButtonDownCommand;
         private ICommand _minimizeCommand;
@@ -255,6 +256,8 @@ namespace MediaDownloader.Controls.PlayerControl
 
         private void OnMouseEnterControl()
         {
+            // Supersedes a hide still pending from an earlier leave.
+            _controlPointerMoves++;
             if (!IsFullScreen) return;
             IsControlVisible = true;
         }
@@ -277,18 +280,20 @@ namespace MediaDownloader.Controls.PlayerControl
         });
 
         /// <summary>
-        /// In full screen the controls hide two seconds after the pointer leaves. Entering again
-        /// within that time does not cancel the pending hide, so they can still disappear.
+        /// In full screen the controls hide two seconds after the pointer leaves, unless it enters
+        /// or leaves again within that time.
         /// </summary>
         private void OnMouseLeaveControl()
         {
             if (!IsFullScreen) return;
+            var pointerMoves = ++_controlPointerMoves;
             Task.Run(async () =>
             {
                 await Task.Delay(HideOnControlLeaveDelay).ConfigureAwait(false);
                 // This runs on a thread-pool thread after ConfigureAwait(false), so the property
                 // change is raised off the UI thread.
-                IsControlVisible = false;
+                if (pointerMoves == _controlPointerMoves)
+                    IsControlVisible = false;
             });
         }
 
@@ -310,8 +315,10 @@ namespace MediaDownloader.Controls.PlayerControl
             var path = mediaTask.FilePath;
             if (!File.Exists(path))
             {
-                // When the file is missing, PlaybackUri and Cover keep their values from the
-                // previous task; only the error is reported, and it is not tracked.
+                // When the file is missing, the player is left blank; the error is reported, and it
+                // is not tracked.
+                PlaybackUri = null;
+                Cover = null;
                 var exception = new FileNotFoundException($"Converted file doesn't exists: \n{path}");
                 _exceptionHandler.HandleException(exception, ExceptionType.Error, trackingMode: TrackingMode.DoNotTrack);
                 return;
@@ -338,17 +345,20 @@ namespace MediaDownloader.Controls.PlayerControl
             {
                 // Fire-and-forget. Any exception thrown before the UI callback, such as a null
                 // PreviewUrl inside the downloader, goes unobserved.
-                Task.Run(UpdateMediaTaskPreviewAsync);
+                Task.Run(() => UpdateMediaTaskPreviewAsync(mediaTask));
             }
         }
 
-        private async Task UpdateMediaTaskPreviewAsync()
+        private async Task UpdateMediaTaskPreviewAsync(MediaTaskDecoratorBase mediaTask)
         {
-            // This reads _mediaTask when the download starts. If the task changes meanwhile, the
-            // cover that arrives can belong to the previous task.
-            var tryPreview = await _previewDownloader.TryGetStreamAsync(_mediaTask.PreviewUrl).ConfigureAwait(false);
+            var tryPreview = await _previewDownloader.TryGetStreamAsync(mediaTask.PreviewUrl).ConfigureAwait(false);
             _dispatcherHelper.CheckBeginInvokeOnUI(() =>
             {
+                using var previewStream = tryPreview.Value;
+                // A cover that arrives after another task was set belongs to the previous one.
+                if (mediaTask != _mediaTask)
+                    return;
+
                 if (!tryPreview.IsFaulted)
                 {
                     try
@@ -482,12 +492,15 @@ namespace MediaDownloader.Controls.PlayerControl
         }
 
         /// <summary>
-        /// This only detaches the scheduler handler; a volume save still pending at that point no
-        /// longer runs.
+        /// Detaches the scheduler handler and saves a volume change still pending at that point
+        /// now; the position timer stops.
         /// </summary>
         public void Dispose()
         {
             _scheduler.Expired -= Scheduler_OnExpired;
+            if (_scheduler.Count > 0)
+                SaveVolume();
+            _timer.Stop();
         }
     }
 }

@@ -78,6 +78,8 @@ namespace MediaDownloader.Dialogs.ConvertDialog
                         // The node is named with the error for display; when there are several
                         // URLs, failures are recorded here but not thrown.
                         playlistNode.Name = $"{pid} - {e.Message}";
+                        if (!nodeCollection.Contains(playlistNode))
+                            await _dispatcherHelper.RunAsync(() => nodeCollection.Add(playlistNode));
                         fillException = e;
                     }
                 }

@@ -237,8 +237,6 @@ namespace MediaDownloader.Dialogs.ID3TagEditor
             if (string.IsNullOrWhiteSpace(filename) || !_fileProvider.FileExists(filename))
                 return;
 
-            _coverPath = filename;
-
             try
             {
                 using var memoryStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
@@ -251,6 +249,7 @@ namespace MediaDownloader.Dialogs.ID3TagEditor
                 image.EndInit();
 
                 Cover = image;
+                _coverPath = filename;
                 _isCoverChanged = true;
 
                 SetupImageIconsVisibility();

@@ -428,6 +428,7 @@ namespace MediaDownloader.Pages.Download
             if (url.IsNullOrWhiteSpace())
                 return;
 
+            var isSearchStarted = false;
             try
             {
                 try
@@ -489,6 +490,7 @@ namespace MediaDownloader.Pages.Download
                                     return;
 
                                 IsSearchInProgress = true;
+                                isSearchStarted = true;
                                 IsNoResultFoundVisible = false;
                             }
 
@@ -526,9 +528,9 @@ namespace MediaDownloader.Pages.Download
             }
             finally
             {
-                // Clears the flag only when it is set. It is also set while a scroll fetch is
-                // running, so the no-results state is recomputed here too.
-                if (IsSearchInProgress)
+                // Clears the flag only when this search set it; a scroll fetch or another search
+                // that set it clears it itself.
+                if (isSearchStarted)
                 {
                     await Task.Delay(100).ConfigureAwait(false);
                     IsSearchInProgress = false;

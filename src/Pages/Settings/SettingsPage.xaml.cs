@@ -313,14 +313,21 @@ namespace MediaDownloader.Pages.Settings
             IsSaveButtonVisible = true;
             IsSaveButtonEnabled = false;
 
-            // Loading runs on a pool thread so the credential checks don't block the constructor;
-            // the property setters there therefore run off the UI thread.
-            _ = Task.Run(() => FillFromSettings(appSettingsProvider.AppSettings));
-
             // Both handlers are removed in Cleanup; otherwise the settings provider's event keeps
             // this view model reachable and updating.
             PropertyChanged += OnPropertyChanged;
             appSettingsProvider.AppSettingsSaved += OnAppSettingsSaved;
+        }
+
+        /// <summary>
+        /// Grace calls this once it has filled the imported cloud clients, which loading reads.
+        /// Loading runs on a pool thread so the credential checks don't block the caller; the
+        /// property setters there therefore run off the UI thread.
+        /// </summary>
+        [Import]
+        public void StartLoading()
+        {
+            _ = Task.Run(() => FillFromSettings(_appSettingsProvider.AppSettings));
         }
 
         /// <summary>

@@ -34,8 +34,8 @@ namespace MediaDownloader.Localization
 
         public string GetLanguage()
         {
-            // The effective culture, as GetCulture reports it; "en" when there is none.
-            return Translator.CurrentCulture?.TwoLetterISOLanguageName ?? "en";
+            // The effective culture's language; "en" when there is none.
+            return GetCulture()?.TwoLetterISOLanguageName ?? "en";
         }
     }
 }

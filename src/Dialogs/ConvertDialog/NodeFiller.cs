@@ -78,8 +78,11 @@ namespace MediaDownloader.Dialogs.ConvertDialog
                         // The node is named with the error for display; when there are several
                         // URLs, failures are recorded here but not thrown.
                         playlistNode.Name = $"{pid} - {e.Message}";
-                        if (!nodeCollection.Contains(playlistNode))
-                            await _dispatcherHelper.RunAsync(() => nodeCollection.Add(playlistNode));
+                        await _dispatcherHelper.RunAsync(() =>
+                        {
+                            if (!nodeCollection.Contains(playlistNode))
+                                nodeCollection.Add(playlistNode);
+                        });
                         fillException = e;
                     }
                 }

@@ -70,18 +70,9 @@ namespace Grace.Factory
                 var constructor = targetMethod.ReturnType.GetConstructors()
                                               .OrderByDescending(c => c.GetParameters().Length)
                                               .First();
-                var parameters = constructor.GetParameters();
-                // Arguments whose names no constructor parameter has may still match by type.
-                var unnamed = Enumerable.Range(0, given.Length).Where(i => parameters.All(p => p.Name != given[i].Name)).ToList();
-                var values = parameters.Select(parameter =>
+                var values = constructor.GetParameters().Select(parameter =>
                 {
                     var index = Array.FindIndex(given, g => g.Name == parameter.Name);
-                    if (index < 0)
-                    {
-                        var byType = unnamed.Where(i => parameter.ParameterType.IsAssignableFrom(given[i].ParameterType)).ToList();
-                        index = byType.Count == 1 ? byType[0] : -1;
-                        unnamed.Remove(index);
-                    }
                     if (index >= 0)
                         return args[index];
                     if (parameter.HasDefaultValue && !Scope.CanLocate(parameter.ParameterType))

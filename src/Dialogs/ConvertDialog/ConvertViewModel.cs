@@ -389,7 +389,7 @@ namespace MediaDownloader.Dialogs.ConvertDialog
 
         public interface IFactory
         {
-            ConvertViewModel Create(IReadOnlyCollection<string> url, ConversionFormat format, bool isHd);
+            ConvertViewModel Create(IReadOnlyCollection<string> urls, ConversionFormat format, bool isHd);
         }
     }
 }

@@ -199,9 +199,9 @@ namespace MediaDownloader.VideoDownloader
                                             mediaSourceType,
                                             selectedCount);
 
-                                        var selectedFormatKeyValue = viewModel.FormatSelectorViewModel;
-                                        formatAfterDialog = selectedFormatKeyValue.SelectedFormat;
-                                        isHdAfterDialog = selectedFormatKeyValue.IsHDQuality;
+                                        var formatSelector = viewModel.FormatSelectorViewModel;
+                                        formatAfterDialog = formatSelector.SelectedFormat;
+                                        isHdAfterDialog = formatSelector.IsHDQuality;
                                     }
                                     catch (Exception e)
                                     {

@@ -29,9 +29,9 @@ namespace MediaDownloader.Controls.FormatSelector
         {
             // This records whether the pop-up was open before the click; a click that closes it is
             // then marked handled.
-            var isClosedAlready = IsOpen;
+            var wasOpen = IsOpen;
             base.OnPreviewMouseLeftButtonDown(e);
-            if (isClosedAlready && IsOpen is false)
+            if (wasOpen && IsOpen is false)
             {
                 e.Handled = true;
             }

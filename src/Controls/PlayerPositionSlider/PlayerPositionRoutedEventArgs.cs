@@ -9,8 +9,8 @@ namespace MediaDownloader.Controls.PlayerPositionSlider
     {
         public double Position { get; }
 
-        public PlayerPositionRoutedEventArgs(RoutedEvent routedEventArgs, double position)
-            : base(routedEventArgs)
+        public PlayerPositionRoutedEventArgs(RoutedEvent routedEvent, double position)
+            : base(routedEvent)
         {
             Position = position;
         }

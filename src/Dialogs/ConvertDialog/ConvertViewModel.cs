@@ -54,7 +54,7 @@ namespace MediaDownloader.Dialogs.ConvertDialog
         private CancellationTokenSource _cts;
 
         private bool _isBusy;
-        private bool _isSelectedInfoShow;
+        private bool _isSelectionInfoShown;
         private string _selectedInfo;
         private string _playlistTitle;
         private string _playlistId;
@@ -64,7 +64,7 @@ namespace MediaDownloader.Dialogs.ConvertDialog
         private ICommand _onLoadCommand;
         private ICommand _convertCommand;
         private ICommand _checkboxClickCommand;
-        private ICommand _onTextBlockClickCommand;
+        private ICommand _textBlockClickCommand;
         private ICommand _closeCommand;
 
         public string PlaylistTitle
@@ -99,8 +99,8 @@ namespace MediaDownloader.Dialogs.ConvertDialog
 
         public bool IsSelectionInfoShown
         {
-            get => _isSelectedInfoShow;
-            set => Set(ref _isSelectedInfoShow, value);
+            get => _isSelectionInfoShown;
+            set => Set(ref _isSelectionInfoShown, value);
         }
 
         public int SelectedTrackCount
@@ -132,7 +132,7 @@ namespace MediaDownloader.Dialogs.ConvertDialog
 
         public ICommand CheckboxClickCommand => _checkboxClickCommand ?? (_checkboxClickCommand = new RelayCommand<Node>(OnCheckboxClick));
 
-        public ICommand TextBlockClickCommand => _onTextBlockClickCommand ?? (_onTextBlockClickCommand = new RelayCommand<Node>(OnTextBlockClick));
+        public ICommand TextBlockClickCommand => _textBlockClickCommand ?? (_textBlockClickCommand = new RelayCommand<Node>(OnTextBlockClick));
 
         public ConvertViewModel(IReadOnlyCollection<string> urls, ConversionFormat format, bool isHd,
             ITranslationService translationService, IYouTubePlaylistProvider youTubePlaylistProvider, IExceptionHandler exceptionHandler, INodeFiller nodeFiller,

@@ -239,13 +239,13 @@ namespace MediaDownloader.Dialogs.ID3TagEditor
 
             try
             {
-                using var memoryStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+                using var fileStream = new FileStream(filename, FileMode.Open, FileAccess.Read);
                 var image = new BitmapImage();
                 image.BeginInit();
                 // OnLoad reads the whole image during EndInit, so the stream can be disposed at
                 // the end of the using block and the file is not held open.
                 image.CacheOption = BitmapCacheOption.OnLoad;
-                image.StreamSource = memoryStream;
+                image.StreamSource = fileStream;
                 image.EndInit();
 
                 Cover = image;
@@ -271,12 +271,12 @@ namespace MediaDownloader.Dialogs.ID3TagEditor
 
                 // Text that does not parse as an unsigned number, including empty or negative
                 // text, becomes 0; for example a year of "abc" is saved as 0.
-                uint.TryParse(DiscNumber, out var discCount);
+                uint.TryParse(DiscNumber, out var disc);
                 uint.TryParse(Year, out var year);
-                uint.TryParse(Track, out var trackCount);
+                uint.TryParse(Track, out var track);
 
                 var info = new ID3TagsInfo(Title!, Performer, Album, AlbumArtist, Composer, Genre, Lyrics, Comment, year,
-                    discCount, trackCount);
+                    disc, track);
 
                 // Text tags are written before the cover; if SetTags throws, the cover is not
                 // written either.

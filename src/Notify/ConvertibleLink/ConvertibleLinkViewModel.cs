@@ -233,13 +233,13 @@ namespace MediaDownloader.Notify.ConvertibleLink
         private async Task GetPlaylistTitleAsync()
         {
             var playlistId = YoutubeUrlValidator.GetPlaylistIdFromUrl(_checkResult.OriginUrl);
-            var playlistInfo = await _youTubePlaylistProvider.GetYouTubePlaylistTitleAsync(playlistId)
+            var playlistTitle = await _youTubePlaylistProvider.GetYouTubePlaylistTitleAsync(playlistId)
                 .ConfigureAwait(false);
 
-            if (playlistInfo.IsNullOrWhiteSpace())
+            if (playlistTitle.IsNullOrWhiteSpace())
                 return;
 
-            Title = playlistInfo;
+            Title = playlistTitle;
             IsShownTitle = true;
         }
 

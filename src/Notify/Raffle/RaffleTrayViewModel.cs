@@ -62,10 +62,10 @@ namespace MediaDownloader.Notify.Raffle
         /// <param name="eventArgs"></param>
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs eventArgs)
         {
-            var isVisibleOnLoadingDone = eventArgs.NewValue as bool?;
+            var isVisible = eventArgs.NewValue as bool?;
             // Cleanup runs only on a transition to not visible; becoming visible, or a non-bool
             // value, leaves everything subscribed.
-            if (isVisibleOnLoadingDone != null && !isVisibleOnLoadingDone.Value)
+            if (isVisible != null && !isVisible.Value)
             {
                 Cleanup();
             }

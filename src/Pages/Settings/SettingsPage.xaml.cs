@@ -512,7 +512,7 @@ namespace MediaDownloader.Pages.Settings
             {
                 // A SaveSettingsException whose inner error is a full disk is shown to the user as
                 // that inner error; anything else is shown as is.
-                var saveSettingsException = ex is SaveSettingsException && ex.InnerException != null &&
+                var shownException = ex is SaveSettingsException && ex.InnerException != null &&
                                             ex.InnerException.IsDiskFull()
                     ? ex.InnerException
                     : ex;
@@ -520,7 +520,7 @@ namespace MediaDownloader.Pages.Settings
                 // The original exception is tracked silently; the one shown in the dialog is not
                 // tracked, so each failure is reported once.
                 _exceptionHandler.HandleException(ex, ExceptionType.Unhandled, true, NotificationMode.Silent, TrackingMode.TrackException);
-                _exceptionHandler.HandleException(saveSettingsException, ExceptionType.Unhandled, true, NotificationMode.Dialog, TrackingMode.NotTrackException);
+                _exceptionHandler.HandleException(shownException, ExceptionType.Unhandled, true, NotificationMode.Dialog, TrackingMode.NotTrackException);
                 return;
             }
 
@@ -620,12 +620,12 @@ namespace MediaDownloader.Pages.Settings
                 return true;
             }
 
-            void Ask()
+            void OpenAccessDeniedDialog()
             {
                 _viewService.OpenDialog(_errorViewModelFactory.Create($@"Access to the path: ""{directoryPath}"" is denied"));
             }
 
-            _dispatcherHelper.CheckBeginInvokeOnUI(Ask);
+            _dispatcherHelper.CheckBeginInvokeOnUI(OpenAccessDeniedDialog);
             return false;
         }
 

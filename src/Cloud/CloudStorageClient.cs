@@ -46,7 +46,7 @@ namespace MediaDownloader.Cloud
             {
                // OneDrive sign-in is started on the dispatcher thread, which suits an interactive
                // sign-in window, but awaited off it.
-               if (_apiClient is OneDriveStorageClient oneDriveStorageClient)
+               if (_apiClient is OneDriveStorageClient)
                {
                   Task authTask = null;
 

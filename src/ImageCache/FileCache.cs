@@ -48,7 +48,7 @@ namespace MediaDownloader.ImageCache
             AppCacheMode = CacheMode.WinINet;
             // Runs once at type initialization, deleting files not accessed for ImageStorageTime,
             // which is 20 days. A single failed delete does not stop the others.
-            Task.Run(new Action(RemoveOldCacheFiles));
+            Task.Run(RemoveOldCacheFiles);
             _cookieProvider = Locator.Current.Locate<ICookieProvider>();
         }
 
@@ -72,7 +72,7 @@ namespace MediaDownloader.ImageCache
 
             // Throws for a relative or malformed URL. Only blank input is turned into a null
             // result.
-            var uri = new System.Uri(url);
+            var uri = new Uri(url);
             var fileNameBuilder = new StringBuilder();
             // The file name is the 40 lowercase hex characters of the SHA-1 of the URL, plus its
             // extension.
@@ -80,7 +80,7 @@ namespace MediaDownloader.ImageCache
             {
                 string str = uri.ToString();
                 byte[] hashBytes = hash.ComputeHash(Encoding.UTF8.GetBytes(str));
-                fileNameBuilder.Append(System.BitConverter.ToString(hashBytes).Replace("-", "").ToLower());
+                fileNameBuilder.Append(BitConverter.ToString(hashBytes).Replace("-", "").ToLower());
                 if (Path.HasExtension(str))
                 {
                     // The extension can carry the query string: "a.jpg?s=1" gives ".jpg?s=1",

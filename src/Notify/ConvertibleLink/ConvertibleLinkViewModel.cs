@@ -168,11 +168,11 @@ namespace MediaDownloader.Notify.ConvertibleLink
             switch (checkResult.MediaType)
             {
                 case MediaSourceUrlCheckResult.YouTubePlaylist:
-                    Task.Run(new Func<Task>(GetPlaylistTitleAsync));
+                    Task.Run(GetPlaylistTitleAsync);
                     break;
                 case MediaSourceUrlCheckResult.YouTubeChannel:
                 case MediaSourceUrlCheckResult.YouTubeUser:
-                    Task.Run(new Func<Task>(GetChannelTitleAsync));
+                    Task.Run(GetChannelTitleAsync);
                     break;
                 case MediaSourceUrlCheckResult.Video:
                     IsShownTitle = true;
@@ -203,7 +203,7 @@ namespace MediaDownloader.Notify.ConvertibleLink
         private void OnIsVisibleChanged(object sender, DependencyPropertyChangedEventArgs eventArgs)
         {
             // Only a change to not visible counts; becoming visible is ignored.
-            if (eventArgs.NewValue is bool && !(bool)eventArgs.NewValue)
+            if (eventArgs.NewValue is false)
             {
                 Cleanup();
             }
@@ -273,7 +273,7 @@ namespace MediaDownloader.Notify.ConvertibleLink
         {
             // Each mouse enter reschedules the hide from now and also resets the notify view
             // model's timer.
-            _hideScheduler.Schedule(Hide, TimeSpan.FromMilliseconds((int)ConfigurationTokens.ClipboardCheckBaloonTimeout.TotalMilliseconds));
+            _hideScheduler.Schedule(Hide, ConfigurationTokens.ClipboardCheckBaloonTimeout);
             _dispatcherHelper.CheckBeginInvokeOnUI(() => _notifyViewModel.ResetTimer());
         }
 

@@ -85,7 +85,7 @@ namespace MediaDownloader.Notify.Raffle
         {
             // Hovering pushes the self-hide back to a full balloon timeout, and the tray icon's
             // own close timer is reset as well, so neither closes the popup under the cursor.
-            _hideScheduler.Schedule(Hide, TimeSpan.FromMilliseconds((int) ConfigurationTokens.ClipboardCheckBaloonTimeout.TotalMilliseconds));
+            _hideScheduler.Schedule(Hide, ConfigurationTokens.ClipboardCheckBaloonTimeout);
             _dispatcherHelper.CheckBeginInvokeOnUI(() => _notifyViewModel.ResetTimer());
         }
 

@@ -356,7 +356,7 @@ namespace MediaDownloader.Pages.Download
                 // 3 running downloads give 13 rows.
                 filteredTasks = tasks.OrderByDescending(w => w.Added)
                     .Where(w => w.Status == MediaTaskStatus.Completed &&
-                                !(w.Type == MediaTaskType.Playlist))
+                                w.Type != MediaTaskType.Playlist)
                     .Take(ShowLastTracksCount)
                     .Concat(tasks.Where(w => w.Status != MediaTaskStatus.Completed))
                     .OrderByDescending(w => w.Added);
@@ -497,7 +497,7 @@ namespace MediaDownloader.Pages.Download
                             _clientTracker.TrackSearchQuery(url);
 
                             lock (_youTubeSearchResultLockObject)
-                                this.YouTubeSearchResult.Clear();
+                                YouTubeSearchResult.Clear();
 
                             // The collection setter does not notify, so the cleared list is
                             // announced here.

@@ -85,9 +85,9 @@ namespace MediaDownloader.Dialogs.ConvertDialog.Models
         {
             if (e.Action == NotifyCollectionChangedAction.Remove)
             {
-                foreach (object oldItem in e.OldItems)
+                foreach (Node oldItem in e.OldItems)
                 {
-                    ((Node) oldItem).PropertyChanged -= OnPropertyChanged;
+                    oldItem.PropertyChanged -= OnPropertyChanged;
                 }
             }
             else if (e.Action == NotifyCollectionChangedAction.Add)

@@ -140,7 +140,7 @@ namespace MediaDownloader.ImageCache
                     // harmless.
                     do
                     {
-                        bytesRead = await stream.ReadAsync(byteBuffer, 0, 100).ConfigureAwait(false);
+                        bytesRead = await stream.ReadAsync(byteBuffer, 0, byteBuffer.Length).ConfigureAwait(false);
                         if (fileStream != null)
                         {
                             await fileStream.WriteAsync(byteBuffer, 0, bytesRead).ConfigureAwait(false);
